@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace Fenmerio.Controls
+{
+    public class StackLayoutGradient : StackLayout
+    {
+        /// <summary>
+        /// Adds nothing to StackLayout; it exists only as its own distinct type.
+        /// </summary>
+        public StackLayoutGradient()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Fenmerio.Dependencies
+{
+    /// <summary>
+    /// Screen size per platform, for layout sizing.
+    /// </summary>
+    public interface IUtilsDependency
+    {
+        double GetScreenHeight();
+
+        double GetScreenWidth();
+    }
+}

@@ -1,0 +1,13 @@
+using Fenmerio.Views.Directory.Views;
+
+namespace Fenmerio.Models
+{
+    public class ParentsInfo : IAlphabeticsOrderedItem
+    {
+        public string Label { get; set; }
+        /// <summary>
+        /// Throws when Label is null or empty. Otherwise it is the first character.
+        /// </summary>
+        public string Letter { get { return Label.Substring(0, 1); } }
+    }
+}

@@ -1,0 +1,41 @@
+using Newtonsoft.Json;
+using System;
+using Xamarin.Forms;
+
+namespace Fenmerio.Droid.Utils
+{
+    public class FirebaseMessageManager
+    {
+        /// <summary>
+        /// Saves first, so a permanent notice is already in the settings when subscribers to
+        /// "Send_Notification_To_View" react to the message.
+        /// </summary>
+        public static void SendNotificationToView(String json)
+        {
+            SaveNotification(json);
+            MessagingCenter.Send(Application.Current, "Send_Notification_To_View", json);
+        }
+
+        public static void SendNewtoView(String json)
+        {
+            MessagingCenter.Send(Application.Current, "Send_News_To_View", json);
+        }
+
+        public static void SaveNotification(String json)
+        {
+            Fenmerio.Models.Notification notification = new Fenmerio.Models.Notification();
+            // Only Permanent notices are stored; null deserialization or non-permanent ones leave
+            // the saved notice unchanged.
+            notification = JsonConvert.DeserializeObject<Fenmerio.Models.Notification>(json);
+            if (notification != null)
+            {
+                if (notification.Permanent)
+                {
+                    Configuration.Settings.FixedNotification = notification;
+                    // DateTime.Today drops the time of day, so only the arrival date is kept.
+                    Configuration.Settings.DateReceivedFixedNotification = DateTime.Today;
+                }
+            }
+        }
+    }
+}

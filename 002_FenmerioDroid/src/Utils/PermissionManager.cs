@@ -1,0 +1,58 @@
+using Android;
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using Android.Support.Design.Widget;
+using Android.Support.V4.App;
+using Android.Support.V4.Content;
+using Android.Views;
+using Plugin.CurrentActivity;
+using System;
+
+namespace Fenmerio.Droid.Utils
+{
+    public class PermissionManager
+    {
+        static readonly int REQUEST_ACCESS_FINE_LOCATION = 0;
+        public static void AskForLocationPermissions(View view)
+        {
+            // Throws if the current activity is not a MainActivity or is null.
+            var activity = (MainActivity)CrossCurrentActivity.Current.Activity;
+            if (activity.CheckSelfPermission(Manifest.Permission.AccessFineLocation) != Permission.Granted)
+            {
+                RequestAccesFineLocationPermission(view);
+            }
+            else
+            {
+                Console.WriteLine("ACCESS FINE LOCATION permission has already been granted.");
+            }
+        }
+
+        public static Boolean HasLocationPermission()
+        {
+            var activity = (MainActivity)CrossCurrentActivity.Current.Activity;
+            return activity.CheckSelfPermission(Manifest.Permission.AccessFineLocation) == Permission.Granted;
+        }
+        static void RequestAccesFineLocationPermission(View view)
+        {
+            MainActivity MainActivity = (MainActivity)CrossCurrentActivity.Current.Activity;
+
+            // If Android says no rationale is needed, no request is made here, so the prompt never
+            // appears and the permission stays denied.
+            if (MainActivity.ShouldShowRequestPermissionRationale(Manifest.Permission.AccessFineLocation))
+            {
+                Console.WriteLine("Displaying accessfinelocation permission rationale to provide additional context.");
+
+                Snackbar.Make(view, "¿Permitir a la aplicación acceder a su ubicación?",
+                        Snackbar.LengthIndefinite).SetAction("Aceptar",
+                                new Action<View>(delegate (View obj)
+                                {
+                                    // Request code 0 identifies this request in the activity's
+                                    // permission result callback.
+                                    MainActivity.RequestPermissions(new String[] { Manifest.Permission.AccessFineLocation }, REQUEST_ACCESS_FINE_LOCATION);
+                                })).Show();
+
+            }
+        }
+    }
+}
