@@ -18,7 +18,7 @@ namespace Fenmerio
             InitializeComponent();
             // Must precede OnStart, which reads Environments.Current for the App Center secrets.
             SetEnvironment();
-            MainPage = new Fenmerio.Views.MainPage();
+            MainPage = new Fenmerio.Views.LoadingPage();
 
         }
 

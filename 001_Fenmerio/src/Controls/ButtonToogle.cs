@@ -5,6 +5,8 @@ namespace Fenmerio.Controls
 {
     public partial class ButtonToogle : Button
     {
+        private Color currentBackgroundColor;
+
         public ButtonToogle()
         {
             // Reads ToogleColor before any binding applies. Later changes to it do not update

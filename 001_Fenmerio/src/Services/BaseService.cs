@@ -23,7 +23,7 @@ namespace Fenmerio.Services
 
         public BaseService()
         {
-            this.httpClient.BaseAddress = new System.Uri("https://app.example/api/");
+            this.httpClient.BaseAddress = new System.Uri(Environments.Current.ApiEndpoint);
             this.httpClient.Timeout = new TimeSpan(0, 0, 35);
         }
 

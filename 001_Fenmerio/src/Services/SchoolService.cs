@@ -3,7 +3,6 @@ using Fenmerio.Configuration;
 using Fenmerio.Models;
 using System.Collections.Generic;
 using System.Linq;
-using Fenmerio.Helpers;
 using System.Net;
 using System.Net.Http;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using Fenmerio.Helpers;
 using Fenmerio.Models;
 using Fenmerio.Services;
 using Fenmerio.Views.Home;

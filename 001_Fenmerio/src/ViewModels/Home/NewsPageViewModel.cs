@@ -1,16 +1,18 @@
 using Fenmerio.Models;
-using Fenmerio.ViewModels.Base;
-using Xamarin.Forms;
 
 namespace Fenmerio.ViewModels.Home
 {
-    public class NewsPageViewModel : ViewModelBase
+    /// <summary>
+    /// Holds the single news item shown on the detail page, set once in the constructor.
+    /// </summary>
+    public class NewsPageViewModel : BasePageViewModel
     {
+        private News news;
 
-        /// <summary>
-        /// Fixed at construction with no change notification; bindings read it once.
-        /// </summary>
-        public News News { get; }
+        public News News { 
+            get => news;
+            set => SetProperty(ref news, value);
+        }
 
         public NewsPageViewModel(News news)
         {

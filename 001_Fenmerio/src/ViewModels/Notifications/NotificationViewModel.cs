@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Newtonsoft.Json;
 using Plugin.Settings;
 using Fenmerio.Configuration;
@@ -22,6 +23,13 @@ namespace Fenmerio.ViewModels.Notifications
         public Fenmerio.Views.Notifications.INotificationView notificationView;
 
         public double PercentWidth { get; private set; }
+
+        private List<Notification> notifications;
+        public List<Notification> Notifications
+        {
+            get => notifications;
+            set => SetProperty(ref notifications, value);
+        }
 
 		public double TranslateX
 		{

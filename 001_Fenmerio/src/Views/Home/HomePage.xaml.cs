@@ -1,8 +1,6 @@
-using Fenmerio.Behaviours;
 using Fenmerio.Configuration;
 using Fenmerio.Controls;
 using Fenmerio.Models;
-using Fenmerio.Repositories;
 using Fenmerio.ViewModels;
 using Rg.Plugins.Popup.Extensions;
 using System;
@@ -125,7 +123,7 @@ namespace Fenmerio.Views.Home
         {
             // The banner is only hidden when it is not already at its fully hidden offset of minus
             // its height.
-            if (FixedNotificationView.TranslationY != (FixedNotificationView.height * -1))
+            if (FixedNotificationView.TranslationY != (FixedNotificationView.Height * -1))
             {
                 await FixedNotificationView.Hide();
 

@@ -1,7 +1,5 @@
 using System;
 using Plugin.Settings.Abstractions;
-using Fenmerio.Api.Models;
-using Fenmerio.Model;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;

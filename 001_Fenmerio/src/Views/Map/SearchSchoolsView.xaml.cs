@@ -73,7 +73,7 @@ namespace Fenmerio.Views.Map
 
         CustomPin CreatePin(Schools school)
         {
-            var pin = new CustomPin(school)
+            var pin = new CustomPin(school, null)
             {
                 Position = new Position(school.Geopoint.Lat, school.Geopoint.Lng),
                 Label = school.Name,

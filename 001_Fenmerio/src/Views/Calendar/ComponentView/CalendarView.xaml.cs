@@ -51,7 +51,7 @@ namespace Fenmerio.Views.Calendar.ComponentView
             set => SetValue(WeekMarkerColorProperty, value);
         }
 
-        public static CalendarViewModel calendarViewModel = new CalendarViewModel(false);
+        public static CalendarViewModel calendarViewModel = new CalendarViewModel(null);
         DateTime ReferenceDate = DateTime.Today;
         public ICalendarPage calendarPage;
         List<CalendarCell> CalendarMonthDays;
