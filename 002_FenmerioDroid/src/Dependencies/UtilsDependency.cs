@@ -1,7 +1,9 @@
 using Fenmerio.Dependencies;
 using Android.Content;
 using Android.Util;
+using Xamarin.Forms;
 
+[assembly: Dependency(typeof(Fenmerio.Droid.Dependencies.UtilsDependency))]
 namespace Fenmerio.Droid.Dependencies
 {
     public class UtilsDependency : IUtilsDependency

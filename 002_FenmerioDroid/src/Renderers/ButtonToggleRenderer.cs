@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.Android;
 using Fenmerio.Controls;
 using Fenmerio.Droid.Renderers;
 
-[assembly: ExportRenderer (typeof(ButtonToggle), typeof(ButtonToggleRenderer))]
+[assembly: ExportRenderer (typeof(ButtonToogle), typeof(ButtonToggleRenderer))]
 namespace Fenmerio.Droid.Renderers
 {
 	/// <summary>

@@ -37,8 +37,8 @@ namespace Fenmerio.Droid.Utils
         {
             MainActivity MainActivity = (MainActivity)CrossCurrentActivity.Current.Activity;
 
-            // If Android says no rationale is needed, no request is made here, so the prompt never
-            // appears and the permission stays denied.
+            // After a refusal Android asks for a rationale: the snackbar explains and requests on
+            // "Aceptar". Otherwise (e.g. a fresh install) the request is made at once.
             if (MainActivity.ShouldShowRequestPermissionRationale(Manifest.Permission.AccessFineLocation))
             {
                 Console.WriteLine("Displaying accessfinelocation permission rationale to provide additional context.");
@@ -52,6 +52,10 @@ namespace Fenmerio.Droid.Utils
                                     MainActivity.RequestPermissions(new String[] { Manifest.Permission.AccessFineLocation }, REQUEST_ACCESS_FINE_LOCATION);
                                 })).Show();
 
+            }
+            else
+            {
+                MainActivity.RequestPermissions(new String[] { Manifest.Permission.AccessFineLocation }, REQUEST_ACCESS_FINE_LOCATION);
             }
         }
     }

@@ -28,7 +28,12 @@ namespace Fenmerio.ViewModels.Notifications
         public List<Notification> Notifications
         {
             get => notifications;
-            set => SetProperty(ref notifications, value);
+            set
+            {
+                SetProperty(ref notifications, value);
+                // The bell reads the stored list, so it is redrawn whenever the shown list changes.
+                OnPropertyChanged(nameof(IconMenuNotification));
+            }
         }
 
 		public double TranslateX
