@@ -279,7 +279,7 @@ namespace StandInPhone
         {
             Refresh();
             var sb = new StringBuilder();
-            foreach (var (text, _) in Lines())
+            foreach (var (text, _, _) in Lines())
             {
                 if (text.StartsWith(Joined, StringComparison.Ordinal) && sb.Length > 0)
                 {
@@ -296,30 +296,30 @@ namespace StandInPhone
         });
 
         /// <summary>Each line of the screen with what a tap on it reaches.</summary>
-        IEnumerable<(string Text, Action Tap)> Lines()
+        IEnumerable<(string Text, Action Tap, int Layer)> Lines()
         {
             var request = Android.App.Activity.PendingPermissionRequest;
             if (request != null)
             {
-                yield return ("[sistema] ¿Permitir a Fenmerio acceder a la ubicación de este dispositivo?", null);
-                yield return ("  [Permitir]", () => Android.App.Activity.AnswerPermissionRequest(true));
-                yield return ("  [Denegar]", () => Android.App.Activity.AnswerPermissionRequest(false));
+                yield return ("[sistema] ¿Permitir a Fenmerio acceder a la ubicación de este dispositivo?", null, int.MaxValue);
+                yield return ("  [Permitir]", () => Android.App.Activity.AnswerPermissionRequest(true), int.MaxValue);
+                yield return ("  [Denegar]", () => Android.App.Activity.AnswerPermissionRequest(false), int.MaxValue);
                 yield break;
             }
             if (alert != null)
             {
                 var shownAlert = alert;
-                yield return ("[alerta] " + (shownAlert.Title == null ? "" : shownAlert.Title + ": ") + shownAlert.Message, null);
+                yield return ("[alerta] " + (shownAlert.Title == null ? "" : shownAlert.Title + ": ") + shownAlert.Message, null, int.MaxValue);
                 if (shownAlert.Accept != null)
                 {
-                    yield return ("  [" + shownAlert.Accept + "]", () => { alert = null; shownAlert.SetResult(true); });
+                    yield return ("  [" + shownAlert.Accept + "]", () => { alert = null; shownAlert.SetResult(true); }, int.MaxValue);
                 }
-                yield return ("  [" + shownAlert.Cancel + "]", () => { alert = null; shownAlert.SetResult(false); });
+                yield return ("  [" + shownAlert.Cancel + "]", () => { alert = null; shownAlert.SetResult(false); }, int.MaxValue);
                 yield break;
             }
             foreach (var popup in PopupNavigation.PopupStack.Reverse())
             {
-                yield return ("[popup " + popup.GetType().Name + "]", null);
+                yield return ("[popup " + popup.GetType().Name + "]", null, int.MaxValue);
                 foreach (var line in ElementLines(popup, 1))
                 {
                     yield return line;
@@ -338,11 +338,11 @@ namespace StandInPhone
                 title.Append("← ");
             }
             title.Append("== " + (leaf.Title ?? "") + " ==");
-            yield return (title.ToString(), null);
+            yield return (title.ToString(), null, int.MaxValue);
             foreach (var item in leaf.ToolbarItems)
             {
                 var toolbarItem = item;
-                yield return ("  [barra] " + (string.IsNullOrEmpty(item.Text) ? ImageName(item.IconImageSource) : item.Text), () => ((IMenuItemController)toolbarItem).Activate());
+                yield return ("  [barra] " + (string.IsNullOrEmpty(item.Text) ? ImageName(item.IconImageSource) : item.Text), () => ((IMenuItemController)toolbarItem).Activate(), int.MaxValue);
             }
             foreach (var line in ElementLines(leaf, 0))
             {
@@ -350,18 +350,18 @@ namespace StandInPhone
             }
             foreach (var request2 in requests)
             {
-                yield return ("[sistema] " + request2, null);
+                yield return ("[sistema] " + request2, null, int.MaxValue);
             }
             var snackbar = Snackbar.Current;
             if (snackbar != null)
             {
-                yield return ("[snackbar] " + snackbar.Text, null);
-                yield return ("  [" + snackbar.ActionText + "]", () => snackbar.PerformAction());
+                yield return ("[snackbar] " + snackbar.Text, null, int.MaxValue);
+                yield return ("  [" + snackbar.ActionText + "]", () => snackbar.PerformAction(), int.MaxValue);
             }
             if (MainPage is MultiPage<Page> tabs)
             {
                 var bar = string.Join(" | ", tabs.Children.Select((p, i) => (p == tabs.CurrentPage ? "*" : "") + (i + 1) + " " + ImageName(p.IconImageSource)));
-                yield return ("[pestañas] " + bar, null);
+                yield return ("[pestañas] " + bar, null, int.MaxValue);
             }
         }
 
@@ -378,14 +378,21 @@ namespace StandInPhone
             }
         }
 
-        IEnumerable<(string Text, Action Tap)> ElementLines(Element root, int indent)
+        IEnumerable<(string Text, Action Tap, int Layer)> ElementLines(Element root, int indent)
         {
-            var lines = new List<(string, Action)>();
-            Describe(root, indent, new Point(0, 0), false, lines);
+            var lines = new List<(string, Action, int)>();
+            layers = 0;
+            Describe(root, indent, new Point(0, 0), false, 0, lines);
             return lines;
         }
 
-        void Describe(Element element, int indent, Point origin, bool scrolling, List<(string, Action)> lines)
+        int layers;
+
+        /// <summary>
+        /// Adds the lines an element shows. Layer grows with each later child of an absolute layout,
+        /// which is drawn over the ones before it, so a tap reaches the top one first.
+        /// </summary>
+        void Describe(Element element, int indent, Point origin, bool scrolling, int layer, List<(string, Action, int)> lines)
         {
             var pad = new string(' ', indent * 2);
             if (element is VisualElement visual)
@@ -406,49 +413,51 @@ namespace StandInPhone
             if (text != null)
             {
                 var target = element;
-                lines.Add((pad + text, () => Tap(target)));
+                lines.Add((pad + text, () => Tap(target), layer));
             }
             if (element is Xamarin.Forms.Maps.Map && renderers.TryGetValue(element, out var mapRenderer) && mapRenderer is MapRenderer map && map.NativeMap != null)
             {
                 foreach (var marker in map.NativeMap.Markers)
                 {
                     var shownMarker = marker;
-                    lines.Add((pad + "(marcador) " + marker.Title + (string.IsNullOrEmpty(marker.Snippet) ? "" : " — " + marker.Snippet) + " [icono " + marker.IconResourceId + "]", () => map.NativeMap.PerformInfoWindowClick(shownMarker)));
+                    lines.Add((pad + "(marcador) " + marker.Title + (string.IsNullOrEmpty(marker.Snippet) ? "" : " — " + marker.Snippet) + " [icono " + marker.IconResourceId + "]", () => map.NativeMap.PerformInfoWindowClick(shownMarker), layer));
                 }
             }
             if (element is WebView && renderers.TryGetValue(element, out var webRenderer) && webRenderer is WebViewRenderer web)
             {
-                lines.Add((pad + "(web) " + (web.Control?.Url ?? "cargando…"), null));
+                lines.Add((pad + "(web) " + (web.Control?.Url ?? "cargando…"), null, layer));
             }
             if (element is ListView list)
             {
                 foreach (var row in Rows(list))
                 {
-                    lines.Add((pad + "•", () => TapRow(list, row.Cell)));
+                    lines.Add((pad + "•", () => TapRow(list, row.Cell), layer));
                     var view = row.Cell is ViewCell vc ? (Element)vc.View : row.Cell;
                     if (view != null)
                     {
-                        Describe(view, indent + 1, origin, true, lines);
+                        Describe(view, indent + 1, origin, true, layer, lines);
                     }
                 }
                 foreach (var extra in new[] { list.HeaderElement, list.FooterElement }.Where(e => e != null))
                 {
-                    Describe(extra, indent + 1, origin, true, lines);
+                    Describe(extra, indent + 1, origin, true, layer, lines);
                 }
                 return;
             }
             bool scrollChildren = scrolling || element is ScrollView;
-            var childLines = new List<(string, Action)>();
+            var childLines = new List<(string, Action, int)>();
+            bool first = true;
             foreach (var child in element is MultiPage<Page> || element is NavigationPage ? new Element[0] : Children(element))
             {
-                Describe(child, indent, origin, scrollChildren, childLines);
+                Describe(child, indent, origin, scrollChildren, element is AbsoluteLayout && !first ? ++layers : layer, childLines);
+                first = false;
             }
             // A horizontal row of single-line children reads as one line.
             if (element is StackLayout stack && stack.Orientation == StackOrientation.Horizontal && childLines.Count > 1 && childLines.Count <= stack.Children.Count)
             {
                 for (int i = 1; i < childLines.Count; i++)
                 {
-                    childLines[i] = (Joined + childLines[i].Item1.Trim(), childLines[i].Item2);
+                    childLines[i] = (Joined + childLines[i].Item1.Trim(), childLines[i].Item2, childLines[i].Item3);
                 }
             }
             lines.AddRange(childLines);
@@ -490,7 +499,7 @@ namespace StandInPhone
             Run(() =>
             {
                 Refresh();
-                var lines = Lines().ToList();
+                var lines = Lines().Where(l => l.Tap != null).OrderByDescending(l => l.Layer).ToList();
                 var hit = lines.FirstOrDefault(l => l.Tap != null && Clean(l.Text) == text);
                 if (hit.Tap == null)
                 {
