@@ -97,6 +97,15 @@ namespace StandInPhone
         }
 
         /// <summary>Runs on the main loop and waits for it.</summary>
+        /// <summary>Waits for running animations to end, as a person waits for the screen to stop moving.</summary>
+        void Idle()
+        {
+            for (var deadline = DateTime.UtcNow.AddSeconds(3); Run(() => Xamarin.Forms.Forms.IsAnimating) && DateTime.UtcNow < deadline;)
+            {
+                Thread.Sleep(20);
+            }
+        }
+
         public T Run<T>(Func<T> func)
         {
             return MainLooper.InvokeAsync(func).GetAwaiter().GetResult();
@@ -225,29 +234,32 @@ namespace StandInPhone
         }
 
         /// <summary>The rows of a list in order, with their group index (-1 when not grouped).</summary>
-        static IEnumerable<(Cell Cell, int Group, int Index)> Rows(ListView list)
+        static List<(Cell Cell, int Group, int Index)> Rows(ListView list)
         {
+            var rows = new List<(Cell Cell, int Group, int Index)>();
             var items = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
-            if (!list.IsGroupingEnabled)
+            try
             {
-                for (int i = 0; i < items.Count; i++)
+                for (int g = 0; g < items.Count; g++)
                 {
-                    yield return (items[i], -1, i);
-                }
-                yield break;
-            }
-            for (int g = 0; g < items.Count; g++)
-            {
-                var group = items.GetGroup(g);
-                if (group.HeaderContent != null)
-                {
-                    yield return (group.HeaderContent, g, -1);
-                }
-                for (int i = 0; i < group.Count; i++)
-                {
-                    yield return (group[i], g, i);
+                    if (!list.IsGroupingEnabled)
+                    {
+                        rows.Add((items[g], -1, g));
+                        continue;
+                    }
+                    rows.Add((items[g], g, -1));
+                    var group = items.GetGroup(g);
+                    for (int i = 0; i < group.Count; i++)
+                    {
+                        rows.Add((group[i], g, i));
+                    }
                 }
             }
+            catch (ArgumentOutOfRangeException)
+            {
+                // Forms is still rebuilding the groups of a new source; the next frame shows them.
+            }
+            return rows;
         }
 
         static void LayoutRows(ListView list)
@@ -493,25 +505,38 @@ namespace StandInPhone
 
         // ---- input ----
 
-        /// <summary>Taps the first thing on the screen that reads TEXT (exactly, else containing it).</summary>
+        /// <summary>
+        /// Taps the first thing on the screen that reads TEXT (exactly, else containing it),
+        /// waiting a moment for it to show, as a person would.
+        /// </summary>
         public void Tap(string text)
         {
-            Run(() =>
+            Idle();
+            var deadline = DateTime.UtcNow.AddSeconds(3);
+            while (!Run(() =>
             {
                 Refresh();
                 var lines = Lines().Where(l => l.Tap != null).OrderByDescending(l => l.Layer).ToList();
-                var hit = lines.FirstOrDefault(l => l.Tap != null && Clean(l.Text) == text);
+                var hit = lines.FirstOrDefault(l => Clean(l.Text) == text);
                 if (hit.Tap == null)
                 {
-                    hit = lines.FirstOrDefault(l => l.Tap != null && l.Text.Replace(Joined, "").Contains(text));
+                    hit = lines.FirstOrDefault(l => l.Text.Replace(Joined, "").Contains(text));
                 }
                 if (hit.Tap == null)
                 {
-                    throw new InvalidOperationException("Nothing on the screen reads \"" + text + "\".");
+                    return false;
                 }
                 requests.Clear();
                 hit.Tap();
-            });
+                return true;
+            }))
+            {
+                if (DateTime.UtcNow > deadline)
+                {
+                    throw new InvalidOperationException("Nothing on the screen reads \"" + text + "\".");
+                }
+                Thread.Sleep(50);
+            }
         }
 
         static string Clean(string line)
@@ -573,6 +598,7 @@ namespace StandInPhone
         /// <summary>Types into the entry last tapped, else the first entry on the screen (replacing its text).</summary>
         public void Type(string text)
         {
+            Idle();
             Run(() =>
             {
                 Refresh();
@@ -599,6 +625,7 @@ namespace StandInPhone
         /// <summary>Selects tab N (from 1) of the tab bar.</summary>
         public void Tab(int number)
         {
+            Idle();
             Run(() =>
             {
                 var tabs = (MultiPage<Page>)MainPage;
@@ -610,6 +637,7 @@ namespace StandInPhone
         /// <summary>The back key: closes a dialog or popup, else goes back in the tab's navigation.</summary>
         public void Back()
         {
+            Idle();
             Run(() =>
             {
                 if (alert != null)
@@ -643,6 +671,7 @@ namespace StandInPhone
         /// <summary>Pulls the first list on the screen that refreshes on a pull.</summary>
         public void Pull()
         {
+            Idle();
             Run(() =>
             {
                 Refresh();
@@ -659,6 +688,7 @@ namespace StandInPhone
         /// <summary>Taps the info window of the map marker with this title.</summary>
         public void Marker(string title)
         {
+            Idle();
             Run(() =>
             {
                 Refresh();

@@ -34,6 +34,9 @@ namespace Xamarin.Forms
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
         }
+
+        /// <summary>True while an animation runs (the phone waits for it before the next input).</summary>
+        public static bool IsAnimating => Ticker.Default is AndroidTicker ticker && ticker.Running;
     }
 }
 
@@ -149,6 +152,8 @@ namespace Xamarin.Forms.Platform.Android
     {
         Timer timer;
         int signalPending;
+
+        public bool Running => timer != null;
 
         protected override void EnableTimer()
         {

@@ -76,6 +76,8 @@ namespace Fenmerio.Tests
         /// <summary>Starts the app as a fresh install and answers the location prompt.</summary>
         protected Phone Start(bool allowLocation = true)
         {
+            // A new process has no toolbar item yet; MainPage keeps it in a static field.
+            Fenmerio.Views.MainPage.notificationToolBarItem = null;
             Phone = Phone.Start();
             Phone.WaitFor("[Permitir]");
             Phone.Tap(allowLocation ? "Permitir" : "Denegar");

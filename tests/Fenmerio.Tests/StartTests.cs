@@ -12,7 +12,9 @@ namespace Fenmerio.Tests
         public void StartLogsInPreloadsNewsAndOpensTheFourTabs()
         {
             Start();
-            var screen = Phone.WaitFor("Comienza la matrícula escolar");
+            Phone.WaitFor("[popup AdPopupPage]");
+            Phone.Tap("icon_close_circle_blue");
+            var screen = Phone.WaitFor("[barra] icon_menu_notification_new");
 
             Assert.IsType<App>(Phone.Run(() => Application.Current));
             Assert.Equal(360, Phone.Run(() => DependencyService.Get<IUtilsDependency>().GetScreenWidth()));
@@ -22,13 +24,10 @@ namespace Fenmerio.Tests
             Assert.True(Asked("GET /api/News?access_token="));
 
             Assert.Contains("== Noticias ==", screen);
-            Assert.Contains("[barra] icon_menu_notification_new", screen);
             Assert.Contains("[pestañas] *1 icon_menu_home | 2 icon_menu_map | 3 icon_menu_calendar | 4 icon_menu_directory.png", screen);
             var titles = new[] { "Receso de Navidad", "Feria científica regional", "Nuevos comedores escolares", "Comienza la matrícula escolar" };
-            Assert.Equal(titles.OrderBy(screen.IndexOf), titles);
+            Assert.Equal(titles.OrderBy(t => screen.IndexOf(t, System.StringComparison.Ordinal)), titles);
 
-            Phone.WaitFor("[popup AdPopupPage]");
-            Phone.Tap("icon_close_circle_blue");
             Phone.Tab(2);
             Phone.WaitFor("== Localización de Escuelas ==");
         }

@@ -71,8 +71,8 @@ namespace Fenmerio.Views.Notifications
         }
         public void RefreshNotificationsList()
         {
-            MainPage.notificationToolBarItem.Icon = viewModel.IconMenuNotification;
             Configuration.Settings.Notifications = viewModel.Notifications;
+            MainPage.notificationToolBarItem.Icon = viewModel.IconMenuNotification;
             // Resetting ItemsSource to null first makes the ListView rebuild its rows even though
             // the same collection instance is assigned again.
             listNotifications.ItemsSource = null;
