@@ -298,6 +298,7 @@ namespace StandInPhone
         /// <summary>Each line of the screen with what a tap on it reaches.</summary>
         IEnumerable<(string Text, Action Tap, int Layer)> Lines()
         {
+            rows.Clear();
             var request = Android.App.Activity.PendingPermissionRequest;
             if (request != null)
             {
@@ -459,9 +460,13 @@ namespace StandInPhone
                 {
                     childLines[i] = (Joined + childLines[i].Item1.Trim(), childLines[i].Item2, childLines[i].Item3);
                 }
+                rows.Add((string.Join("   ", childLines.Select(l => l.Item1.Replace(Joined, "").Trim())), () => Tap(stack), layer));
             }
             lines.AddRange(childLines);
         }
+
+        /// <summary>The rows printed as one line: a tap on the whole line taps the row itself.</summary>
+        readonly List<(string Text, Action Tap, int Layer)> rows = new List<(string Text, Action Tap, int Layer)>();
 
         /// <summary>Marks a line that the screen prints on the same row as the one before it.</summary>
         const string Joined = "\u0001";
@@ -501,6 +506,10 @@ namespace StandInPhone
                 Refresh();
                 var lines = Lines().Where(l => l.Tap != null).OrderByDescending(l => l.Layer).ToList();
                 var hit = lines.FirstOrDefault(l => l.Tap != null && Clean(l.Text) == text);
+                if (hit.Tap == null)
+                {
+                    hit = rows.OrderByDescending(r => r.Layer).FirstOrDefault(r => r.Text == text);
+                }
                 if (hit.Tap == null)
                 {
                     hit = lines.FirstOrDefault(l => l.Tap != null && l.Text.Replace(Joined, "").Contains(text));
