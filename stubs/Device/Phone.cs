@@ -65,6 +65,8 @@ namespace StandInPhone
                 Xamarin.Essentials.Browser.Opened += phone.OnBrowser;
                 phone.Activity = new MainActivity();
                 phone.Activity.PerformCreate(null);
+                // Rg.Plugins.Popup's Android part draws a popup with its own page renderer, not the app's.
+                Registrar.Registered.Register(typeof(Rg.Plugins.Popup.Pages.PopupPage), typeof(PageRenderer));
                 phone.Activity.PerformStart();
                 phone.Activity.PerformResume();
                 // Firebase refreshes the token of a new install and starts the service with it.
@@ -163,6 +165,12 @@ namespace StandInPhone
                 }
                 Visit(page, shown);
             }
+            // What left the screen is removed from the window before what came on it is added.
+            foreach (var gone in renderers.Keys.Where(e => !shown.Contains(e)).ToList())
+            {
+                (renderers[gone] as AndroidView)?.DispatchDetachedFromWindow();
+                renderers.Remove(gone);
+            }
             foreach (var element in shown)
             {
                 if (element is VisualElement visual && !renderers.ContainsKey(element))
@@ -171,11 +179,6 @@ namespace StandInPhone
                     renderers[element] = renderer;
                     (renderer as AndroidView)?.DispatchAttachedToWindow();
                 }
-            }
-            foreach (var gone in renderers.Keys.Where(e => !shown.Contains(e)).ToList())
-            {
-                (renderers[gone] as AndroidView)?.DispatchDetachedFromWindow();
-                renderers.Remove(gone);
             }
         }
 
