@@ -67,7 +67,7 @@ namespace Fenmerio.Views.Directory
             // initial load share one path. Featured groups are added before the letter or category
             // groups, which puts them at the top.
             IEnumerable<IGrouping<string, Models.Directories>> groups = null;
-			viewModel.ListSourceGroup = new List<DirectoryGroup>();
+			var listSourceGroup = new List<DirectoryGroup>();
 			bool? circleVisible = null;
 
 			if (viewModel.ListType == ListType.ALPHABETIC)
@@ -102,7 +102,7 @@ namespace Fenmerio.Views.Directory
 						dGroup.Add(x);
 					}
 
-					viewModel.ListSourceGroup.Add(dGroup);
+					listSourceGroup.Add(dGroup);
 				}
 			}
 
@@ -116,8 +116,11 @@ namespace Fenmerio.Views.Directory
 					directoryGroup.Add(group);
 				}
 
-				viewModel.ListSourceGroup.Add(directoryGroup);
+				listSourceGroup.Add(directoryGroup);
 			}
+
+			// Handed to the list once it is filled: a plain List tells the ListView of no later additions.
+			viewModel.ListSourceGroup = listSourceGroup;
         }
 
         void Handle_TextChanged(object sender, TextChangedEventArgs e)
