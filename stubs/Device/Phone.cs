@@ -241,26 +241,19 @@ namespace StandInPhone
         {
             var rows = new List<(Cell Cell, int Group, int Index)>();
             var items = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
-            try
+            for (int g = 0; g < items.Count; g++)
             {
-                for (int g = 0; g < items.Count; g++)
+                if (!list.IsGroupingEnabled)
                 {
-                    if (!list.IsGroupingEnabled)
-                    {
-                        rows.Add((items[g], -1, g));
-                        continue;
-                    }
-                    rows.Add((items[g], g, -1));
-                    var group = items.GetGroup(g);
-                    for (int i = 0; i < group.Count; i++)
-                    {
-                        rows.Add((group[i], g, i));
-                    }
+                    rows.Add((items[g], -1, g));
+                    continue;
                 }
-            }
-            catch (ArgumentOutOfRangeException)
-            {
-                // Forms is still rebuilding the groups of a new source; the next frame shows them.
+                rows.Add((items[g], g, -1));
+                var group = items.GetGroup(g);
+                for (int i = 0; i < group.Count; i++)
+                {
+                    rows.Add((group[i], g, i));
+                }
             }
             return rows;
         }
