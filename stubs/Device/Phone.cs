@@ -472,7 +472,8 @@ namespace StandInPhone
             switch (element)
             {
                 case Label label:
-                    var text = label.FormattedText?.ToString() ?? label.Text;
+                    // A span coloured transparent shows nothing.
+                    var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Where(s => s.TextColor != Color.Transparent).Select(s => s.Text)) : label.Text;
                     return string.IsNullOrWhiteSpace(text) ? null : text;
                 case Fenmerio.Controls.ButtonToogle toggle:
                     return "[" + toggle.Text + "]" + (toggle.IsToogle ? " ✓" : "");
