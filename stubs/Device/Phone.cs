@@ -132,15 +132,9 @@ namespace StandInPhone
                 return;
             }
             var chain = new List<Page>();
-            for (Page page = root; page != null;)
+            for (Page page = root; page != null; page = (page as IPageContainer<Page>)?.CurrentPage)
             {
                 chain.Add(page);
-                page = page is NavigationPage nav ? (nav.Navigation.NavigationStack.Count > 0 && nav.CurrentPage != nav.Navigation.NavigationStack.Last() ? nav.Navigation.NavigationStack.Last() : nav.CurrentPage)
-                    : page is IPageContainer<Page> container ? container.CurrentPage : null;
-                if (page != null && chain.Contains(page))
-                {
-                    break;
-                }
             }
             int same = 0;
             while (same < chain.Count && same < shownChain.Count && chain[same] == shownChain[same])
@@ -223,10 +217,8 @@ namespace StandInPhone
         {
             switch (element)
             {
-                case NavigationPage nav:
-                    return new[] { nav.CurrentPage };
-                case MultiPage<Page> multi:
-                    return multi.CurrentPage == null ? new Element[0] : new[] { multi.CurrentPage };
+                case IPageContainer<Page> container:
+                    return container.CurrentPage == null ? new Element[0] : new[] { container.CurrentPage };
                 case ListView list:
                     return new[] { list.HeaderElement }.Concat(Rows(list).Select(r => r.Cell is ViewCell vc ? (Element)vc.View : r.Cell)).Concat(new[] { list.FooterElement }).Where(e => e != null);
                 case ViewCell cell:
@@ -261,10 +253,7 @@ namespace StandInPhone
         static void LayoutRows(ListView list)
         {
             double width = list.Width > 0 ? list.Width : Width, y = 0;
-            var views = new List<View> { list.HeaderElement as View };
-            views.AddRange(Rows(list).Select(r => r.Cell is ViewCell vc ? vc.View : null));
-            views.Add(list.FooterElement as View);
-            foreach (var view in views.Where(v => v != null))
+            foreach (var view in Children(list).OfType<View>())
             {
                 if (!view.IsPlatformEnabled)
                 {
@@ -456,7 +445,7 @@ namespace StandInPhone
             bool scrollChildren = scrolling || element is ScrollView;
             var childLines = new List<(string, Action, int)>();
             bool first = true;
-            foreach (var child in element is MultiPage<Page> || element is NavigationPage ? new Element[0] : Children(element))
+            foreach (var child in element is IPageContainer<Page> ? new Element[0] : Children(element))
             {
                 Describe(child, indent, origin, scrollChildren, element is AbsoluteLayout && !first ? ++layers : layer, childLines);
                 first = false;
