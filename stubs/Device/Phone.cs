@@ -700,13 +700,13 @@ namespace StandInPhone
             });
         }
 
-        /// <summary>A Firebase message with this data reaches the app's messaging service.</summary>
+        /// <summary>A Firebase message with this data reaches the app's messaging service; an empty "body" sends it data-only.</summary>
         public void Push(IDictionary<string, string> data)
         {
             Run(() =>
             {
                 data.TryGetValue("body", out var body);
-                new MyFirebaseMessagingReceive().OnMessageReceived(new RemoteMessage("/topics/all", data, body ?? "Fenmerio"));
+                new MyFirebaseMessagingReceive().OnMessageReceived(new RemoteMessage("/topics/all", data, body == "" ? null : body ?? "Fenmerio"));
             });
         }
 

@@ -12,6 +12,7 @@ namespace Plugin.Settings.Abstractions
         string GetValueOrDefault(string key, string defaultValue, string fileName = null);
         DateTime GetValueOrDefault(string key, DateTime defaultValue, string fileName = null);
         int GetValueOrDefault(string key, int defaultValue, string fileName = null);
+        double GetValueOrDefault(string key, double defaultValue, string fileName = null);
         void AddOrUpdateValue(string key, string value, string fileName = null);
         void AddOrUpdateValue(string key, DateTime value, string fileName = null);
         void AddOrUpdateValue(string key, double value, string fileName = null);
@@ -37,6 +38,8 @@ namespace Plugin.Settings
         public DateTime GetValueOrDefault(string key, DateTime defaultValue, string fileName = null) => Get(key, defaultValue, fileName);
 
         public int GetValueOrDefault(string key, int defaultValue, string fileName = null) => Get(key, defaultValue, fileName);
+
+        public double GetValueOrDefault(string key, double defaultValue, string fileName = null) => Get(key, defaultValue, fileName);
 
         public void AddOrUpdateValue(string key, string value, string fileName = null) => Set(key, value, fileName);
 

@@ -47,7 +47,7 @@ namespace Rg.Plugins.Popup.Services
             }
             if (stack.Contains(page))
             {
-                return;
+                throw new InvalidOperationException("The page has been pushed already. Pop or remove the page before to push it again");
             }
             page.Parent = Application.Current;
             stack.Add(page);
@@ -57,9 +57,13 @@ namespace Rg.Plugins.Popup.Services
 
         internal static void Remove(PopupPage page)
         {
-            if (page == null || !stack.Remove(page))
+            if (page == null)
             {
-                return;
+                throw new ArgumentNullException(nameof(page));
+            }
+            if (!stack.Remove(page))
+            {
+                throw new InvalidOperationException("The page has not been pushed yet or has been removed already");
             }
             page.SendDisappearing();
             page.Parent = null;

@@ -16,6 +16,9 @@ namespace Xamarin.Forms.Platform.Android
             return t;
         });
 
+        /// <summary>What reached the loop uncaught, as a phone's log keeps it: on a phone it stops the app.</summary>
+        public static readonly ConcurrentQueue<Exception> Errors = new ConcurrentQueue<Exception>();
+
         public static bool IsMainThread => thread.IsValueCreated && Thread.CurrentThread == thread.Value;
 
         public static void Post(Action action)
@@ -70,6 +73,7 @@ namespace Xamarin.Forms.Platform.Android
                 }
                 catch (Exception e)
                 {
+                    Errors.Enqueue(e);
                     Console.Error.WriteLine("[main] " + e);
                 }
             }

@@ -99,6 +99,10 @@ namespace Fenmerio.Tests
             Push(("isNotification", "false"), ("news", "{\"id\":3,\"title\":\"Hola\"}"), ("notification", "{\"id\":8}"));
             Assert.Equal(new[] { "news {\"id\":3,\"title\":\"Hola\"}" }, sent);
             Assert.Equal("Hola", Phone.Run(() => Settings.NewsToShow.Title));
+
+            sent.Clear();
+            Push(("body", ""), ("isNotification", "false"), ("news", "{\"id\":4}"));
+            Assert.Equal(new[] { "news {\"id\":4}" }, sent);
         }
 
         [Fact]

@@ -58,6 +58,7 @@ namespace Fenmerio.Tests
                 .Select(f => (Date: ((CalendarCell)f.Parent).GetDate, Ring: f.BorderColor != Color.Transparent, Selected: f.BackgroundColor != Color.Transparent, Grey: ((Label)f.Content).TextColor == Color.FromHex("#acacac"))).ToList());
             Assert.Equal(Enumerable.Range(0, 7 * weeks).Select(i => WeekStart(First).AddDays(i)), cells.Select(c => c.Date));
             Assert.All(cells, c => Assert.Equal((c.Date >= Today.AddDays(-1) && c.Date <= Today.AddDays(10), c.Date == Today, c.Date.Month != Today.Month), (c.Ring, c.Selected, c.Grey)));
+            Assert.Equal((true, false), Phone.Run(() => (new CalendarMonthCell(Today, _ => { }).IsCurrentMonth, new CalendarMonthCell(Today.AddYears(-1), _ => { }).IsCurrentMonth)));
         }
 
         [Fact]
@@ -124,6 +125,15 @@ namespace Fenmerio.Tests
             Phone.Tab(1);
             Phone.Tab(3);
             Assert.DoesNotContain("Primera fecha", Phone.WaitFor("Fecha nueva"));
+
+            // Offline once the cache has expired, a new start shows the stored events.
+            Phone.Dispose();
+            StopApi();
+            Settings.LastPetitionCalendarEvents = DateTime.MinValue;
+            Phone = StandInPhone.Phone.Start(freshInstall: false);
+            Phone.WaitFor("== Noticias ==");
+            Phone.Tab(3);
+            Phone.WaitFor("Fecha nueva");
         }
     }
 }

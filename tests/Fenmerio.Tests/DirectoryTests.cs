@@ -107,6 +107,7 @@ namespace Fenmerio.Tests
             var loaderShown = false;
             EventHandler changed = (sender, e) => loaderShown |= PopupNavigation.PopupStack.Any(p => p is CustomLoaderPage);
             PopupNavigation.Changed += changed;
+            var errors = Xamarin.Forms.Platform.Android.MainLooper.Errors.Count;
             try
             {
                 Phone.Tap("Calendario escolar");
@@ -118,6 +119,7 @@ namespace Fenmerio.Tests
                 var pdf = line.Substring(viewer.Length);
                 Assert.EndsWith("Download/pred.pdf", pdf);
                 Assert.Contains("Calendario escolar 2026-2027 - documento de prueba", File.ReadAllText(pdf));
+                Assert.DoesNotContain(Xamarin.Forms.Platform.Android.MainLooper.Errors.Skip(errors), e => e is InvalidOperationException);
             }
             finally
             {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Fenmerio.Configuration;
+using Fenmerio.Services;
 using Xunit;
 
 namespace Fenmerio.Tests
@@ -21,9 +22,12 @@ namespace Fenmerio.Tests
             Assert.True(Asked("\"order\": \"id DESC\", \"limit\":15"));
 
             Write("News", """[{ "id": 5, "title": "Nuevo calendario", "intro": "Aprobado el calendario.", "detail": "El calendario del próximo año ya está aprobado.", "date": "2026-12-12T10:00:00" }]""");
+            Phone.Run(() => Settings.LimitNotificationsToGet = 4);
+            Requests.Clear();
             Phone.Pull();
             screen = Phone.WaitFor("Nuevo calendario");
             Assert.DoesNotContain("Receso de Navidad", screen);
+            Assert.True(Asked("\"limit\":15"));
 
             Phone.Tap("Leer más");
             InOrder(Phone.WaitFor("← == Noticia =="), "Nuevo calendario", "10:00 12 Diciembre 2026", "El calendario del próximo año ya está aprobado.");
@@ -106,6 +110,26 @@ namespace Fenmerio.Tests
             Phone.Tab(2);
             Phone.Tab(1);
             Phone.WaitFor("Detalle enviado");
+            Phone.Dispose();
+
+            // With no notification yet, pushes fill the panel newest first.
+            Write("Notification", "[]");
+            StartAtHome();
+            Phone.Push(new Dictionary<string, string> { ["isNotification"] = "true", ["notification"] = """{"id":11,"title":"Primer aviso","date":"2026-12-14T08:00:00"}""" });
+            Phone.Push(new Dictionary<string, string> { ["isNotification"] = "true", ["notification"] = """{"id":12,"title":"Segundo aviso","date":"2026-12-14T09:00:00"}""" });
+            Phone.Tap("[barra] icon_menu_notification_new");
+            InOrder(Phone.WaitFor("| Primer aviso"), "| Segundo aviso", "| Primer aviso");
+        }
+
+        [Fact]
+        public void EachNewsQueryKeepsItsOwnList()
+        {
+            StartAtHome();
+            var service = new NewsService();
+            Assert.Equal(2, service.GetFirstTwoNews(true).Result.Count);
+            Assert.Equal(2, service.GetRestOfNews(true).Result.Count);
+            Assert.Equal(4, service.Get().Result.Count);
+            Assert.Equal(2, service.GetFirstTwoNews().Result.Count);
         }
     }
 }

@@ -34,6 +34,8 @@ namespace Fenmerio.Tests
         {
             // A records file the server cannot serve: one of the three loads fails.
             Write("Regions", "{}");
+            var schools = Read("Schools");
+            Write("Schools", schools.Replace("[", "[{\"id\":9,\"name\":\"Escuela sin ubicación\",\"type\":\"Alianza\"},"));
             StartAtHome();
             var popups = new List<string>();
             EventHandler seen = (s, e) => popups.Add(string.Join(",", PopupNavigation.PopupStack.Select(p => p.GetType().Name)));
@@ -43,14 +45,20 @@ namespace Fenmerio.Tests
             Phone.Tap("Aceptar");
             Assert.Equal(0, Markers(Phone.Screen()));
 
-            // Back on the tab after the failure, the page loads again.
+            // Back on the tab after the failure, the page loads again: a school with no place fails it.
             Write("Regions", "[{\"id\":1,\"name\":\"Arecibo\",\"row\":0,\"column\":0,\"colSpan\":1}]");
+            Phone.Tab(1);
+            Phone.Tab(2);
+            Phone.WaitFor("[alerta] No se pudieron obtener los datos, intente nuevamente más tarde");
+            Phone.Tap("Aceptar");
+            Write("Schools", schools);
+            Phone.Run(() => Fenmerio.Configuration.Settings.LastPetitionSchools = DateTime.MinValue);
             Phone.Tab(1);
             Phone.Tab(2);
             var screen = Phone.WaitUntil(s => Markers(s) == 6, what: "six markers");
             PopupNavigation.Changed -= seen;
 
-            Assert.Equal(new[] { "CustomLoaderPage", "", "CustomLoaderPage", "" }, popups);
+            Assert.Equal(new[] { "CustomLoaderPage", "", "CustomLoaderPage", "", "CustomLoaderPage", "" }, popups);
             Assert.DoesNotContain("[popup", screen);
             Assert.Contains("(marcador) Escuela Luis Muñoz Rivera [icono 2130837821]", screen);
             Assert.Contains("(marcador) Escuela Ramón Power [icono 2130837823]", screen);
@@ -91,6 +99,7 @@ namespace Fenmerio.Tests
         [Fact]
         public void TypeChipAndFilterPanelNarrowTheMarkers()
         {
+            Write("Schools", Read("Schools").Replace("\"city\": \"Camuy\", ", ""));
             OpenMap();
             Phone.Tap("Filtros");
             Shows("[Aplicar filtros en mapa]");

@@ -54,7 +54,8 @@ namespace Fenmerio.Tests
             api = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" \"{DataDir}\"") { RedirectStandardOutput = true, UseShellExecute = false });
             api.OutputDataReceived += (sender, e) => { if (e.Data != null) Requests.Enqueue(e.Data); };
             api.BeginOutputReadLine();
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) => { api.Kill(); Directory.Delete(DataDir, true); };
+            var started = api;
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => { started.Kill(); if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true); };
             for (var deadline = DateTime.UtcNow.AddSeconds(30); ; Thread.Sleep(100))
             {
                 try
@@ -72,6 +73,16 @@ namespace Fenmerio.Tests
 
         /// <summary>Replaces the server's records of a model; the next request reads them.</summary>
         protected static void Write(string model, string json) => File.WriteAllText(Path.Combine(DataDir, model + ".json"), json);
+
+        protected static string Read(string model) => File.ReadAllText(Path.Combine(DataDir, model + ".json"));
+
+        /// <summary>The network goes down: the server stops, and the next test starts it again.</summary>
+        protected static void StopApi()
+        {
+            api.Kill();
+            api.WaitForExit();
+            api = null;
+        }
 
         /// <summary>Starts the app as a fresh install and answers the location prompt.</summary>
         protected Phone Start(bool allowLocation = true)

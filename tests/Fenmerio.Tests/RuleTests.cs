@@ -51,6 +51,36 @@ namespace Fenmerio.Tests
             Assert.False(service.Expired(DateTime.Now.AddMinutes(-9.9)));
             Assert.True(service.Expired(DateTime.Now.AddMinutes(-10.1)));
             Assert.True(service.Expired(DateTime.MinValue));
+
+            Settings.LimitMinutesToReuseData = 0.5;
+            Assert.False(service.Expired(DateTime.Now.AddMinutes(-0.4)));
+            Assert.True(service.Expired(DateTime.Now.AddMinutes(-0.6)));
+        }
+
+        [Fact]
+        public void ServicesFallBackToTheirStoredListsWhenTheNetworkIsDown()
+        {
+            var online = Environments.Current;
+            Environments.Current = new Configuration.Environment { ApiEndpoint = "http://localhost:1/api/" };
+            T Within<T>(System.Threading.Tasks.Task<T> task) => task.Wait(TimeSpan.FromSeconds(10)) ? task.Result : throw new TimeoutException();
+            try
+            {
+                Settings.Notifications = new List<Notification> { new Notification { Id = 1, Date = DateTime.Today }, new Notification { Id = 2, Permanent = true }, new Notification { Id = 3, Date = DateTime.Now } };
+                Settings.Schools = new List<Schools> { new Schools { Id = 4 } };
+                Settings.Regions = new List<Regions> { new Regions { Id = 5 } };
+                Settings.Cities = new List<City> { new City { Id = 6 } };
+                Settings.Directories = new List<Directories> { new Directories { Id = 7, Type = "A", Title = "Uno" }, new Directories { Id = 8, Type = "B", Title = "Dos" } };
+
+                Assert.Equal(new[] { 2, 3, 1 }, Within(new NotificationService().GetNotifications()).Select(n => n.Id));
+                Assert.Equal(4, Within(new SchoolService().GetSchools()).Single().Id);
+                Assert.Equal(5, Within(new RegionService().GetRegions()).Single().Id);
+                Assert.Equal(6, Within(new CityService().GetCities()).Single().Id);
+                Assert.Equal(8, Within(new DirectoryService().GetDirectories("B")).Single().Id);
+            }
+            finally
+            {
+                Environments.Current = online;
+            }
         }
 
         [Fact]

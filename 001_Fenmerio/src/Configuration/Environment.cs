@@ -12,5 +12,9 @@ namespace Fenmerio.Configuration
         public string iOSAppSecret { get; set; }
 
         public string FirebaseSenderId { get; set; }
+
+        public string Username { get; set; }
+
+        public string Password { get; set; }
     }
 }

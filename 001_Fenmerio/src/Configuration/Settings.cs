@@ -12,8 +12,11 @@ namespace Fenmerio.Configuration
     /// </summary>
     public static class Settings
     {
-        public const string Username = "mobileApp";
-        public const string Password = "<password>";
+        /// <summary>
+        /// The app's own API account, read from the current environment's settings.
+        /// </summary>
+        public static string Username => Environments.Current.Username;
+        public static string Password => Environments.Current.Password;
 
         /// <summary>
         /// This resolves the current store on every access, so nothing is held between calls.
@@ -323,7 +326,7 @@ namespace Fenmerio.Configuration
         {
             get
             {
-                return AppSettings.GetValueOrDefault(idLimitMinutesToReuseData, 15);
+                return AppSettings.GetValueOrDefault(idLimitMinutesToReuseData, 15.0);
             }
             set
             {
@@ -333,7 +336,7 @@ namespace Fenmerio.Configuration
 
         //Limites de consulta en server
         const string idLimitNotificationsToGet = "idLimitNotificationsToGet";
-        const string idLimitNewsToGet = "idLimitNotificationsToGet";
+        const string idLimitNewsToGet = "idLimitNewsToGet";
 
         /// <summary>
         /// This defaults to 10 when unset. FixedNotification also reads it as its expiry threshold
@@ -355,11 +358,11 @@ namespace Fenmerio.Configuration
         {
             get
             {
-                return AppSettings.GetValueOrDefault(idLimitNotificationsToGet, 15);
+                return AppSettings.GetValueOrDefault(idLimitNewsToGet, 15);
             }
             set
             {
-                AppSettings.AddOrUpdateValue(idLimitNotificationsToGet, value);
+                AppSettings.AddOrUpdateValue(idLimitNewsToGet, value);
             }
         }
     }

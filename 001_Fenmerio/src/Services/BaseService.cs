@@ -31,7 +31,7 @@ namespace Fenmerio.Services
             // Logs in again when there is no token or it has expired. The token is shared across
             // all services through Settings.
             if (string.IsNullOrEmpty(Settings.LoginResponse?.Id) || Settings.LoginResponse.TokenExpired) {
-                Settings.LoginResponse = await AuthenticationService.Instance.Login(new LoginRequestModel {password = "<password>", username = "mobileApp"});
+                Settings.LoginResponse = await AuthenticationService.Instance.Login(new LoginRequestModel {password = Settings.Password, username = Settings.Username});
             }
             authorization = Settings.LoginResponse?.Id;
         }
@@ -57,8 +57,11 @@ namespace Fenmerio.Services
                 {
                     ContractResolver = new Newtonsoft.Json.Serialization.CamelCasePropertyNamesContractResolver()
                 });
-            } catch (Exception) {
-                // Any failure gives null, so callers see failures as having no data.
+            } catch (Exception exc) {
+                // Network and timeout failures are passed on, so callers can fall back to their
+                // stored data; any other failure gives null, which callers see as having no data.
+                if (exc is System.Net.WebException || exc is TaskCanceledException || exc is HttpRequestException)
+                    throw;
                 return null;
             }
         }

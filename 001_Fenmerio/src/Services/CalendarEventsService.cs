@@ -34,7 +34,7 @@ namespace Fenmerio.Services
                 // events. Other failures give an empty list.
                 if (webException != null || timeOutException != null || httpRequestException != null) {
                     if (Settings.CalendarEvents != null)
-                        return await GetCalendarEvents();
+                        return Settings.CalendarEvents;
                 }
                 return new List<Events>();
             }
@@ -60,7 +60,7 @@ namespace Fenmerio.Services
                     if (webException != null || timeOutException != null || httpRequestException != null)
                     {
                         if (Settings.CalendarEvents != null)
-                            return await ReloadCalendarEvents();
+                            return Settings.CalendarEvents;
                     }
                     return null;
                 }  

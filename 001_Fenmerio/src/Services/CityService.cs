@@ -38,7 +38,7 @@ namespace Fenmerio.Services
                 if (webException != null || timeOutException != null || httpRequestException != null)
                 {
                     if (Settings.Cities != null)
-                        return await GetCities();
+                        return Settings.Cities;
                 }
                 // Any other failure is passed on to the caller.
                 throw ex;

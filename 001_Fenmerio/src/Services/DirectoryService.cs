@@ -35,7 +35,7 @@ namespace Fenmerio.Services
                     // Network failures fall back to the cache; any other failure is passed on to
                     // the caller.
                     if (Settings.Directories != null)
-                        return await GetDirectories(filter);
+                        return Settings.Directories.Where (x => x.Type == filter).ToList();
                 }
                 throw ex;
             }

@@ -12,10 +12,12 @@ namespace Fenmerio.Services
     {
 
         /// <summary>
-        /// Static, so all NewsService instances share one list; each getter below overwrites that
-        /// same list.
+        /// Static, so all NewsService instances share these lists; each getter keeps the list of its
+        /// own query.
         /// </summary>
         private static ICollection<News> NewsList { get; set; }
+        private static ICollection<News> FirstTwoNewsList { get; set; }
+        private static ICollection<News> RestOfNewsList { get; set; }
 
         public NewsService() { }
 
@@ -23,8 +25,13 @@ namespace Fenmerio.Services
             // Every call resets News.Index.
             News.Index = 0;
             if (force || NewsList == null) {
-                // Newest first by descending id, limited to LimitNewsToGet items.
-                NewsList = await base.Get(string.Format("filter={{\"order\": \"id DESC\", \"limit\":{0}}}", Settings.LimitNewsToGet));
+                // Newest first by descending id, limited to LimitNewsToGet items. A network failure
+                // gives no news, as any other failed request does.
+                try {
+                    NewsList = await base.Get(string.Format("filter={{\"order\": \"id DESC\", \"limit\":{0}}}", Settings.LimitNewsToGet));
+                } catch (Exception) {
+                    NewsList = null;
+                }
 
             }
             return NewsList;
@@ -32,23 +39,23 @@ namespace Fenmerio.Services
 
         public async Task<ICollection<News>> GetFirstTwoNews(bool force = false) {
             News.Index = 0;
-            if (force || NewsList == null)
+            if (force || FirstTwoNewsList == null)
             {
-                NewsList = await base.Get("filter={\"limit\": 2}");
+                FirstTwoNewsList = await base.Get("filter={\"limit\": 2}");
 
             }
-            return NewsList;
+            return FirstTwoNewsList;
         }
 
         public async Task<ICollection<News>> GetRestOfNews(bool force = false)
         {
             News.Index = 0;
-            if (force || NewsList == null)
+            if (force || RestOfNewsList == null)
             {
-                NewsList = await base.Get("filter={\"skip\": 2}");
+                RestOfNewsList = await base.Get("filter={\"skip\": 2}");
 
             }
-            return NewsList;
+            return RestOfNewsList;
         }
 
         /// <summary>

@@ -49,14 +49,14 @@ namespace Fenmerio.Services
             }
             catch (System.Exception exc)
             {
-                // Only network and timeout failures fall back to stored data. Any other exception
-                // is rethrown.
+                // Only network and timeout failures fall back to stored data, in the same order as
+                // a cache hit. Any other exception is rethrown.
                 if (exc is WebException || exc is System.Threading.Tasks.TaskCanceledException ||
                     exc is HttpRequestException)
                 {
-                    if (Settings.Schools != null)
+                    if (Settings.Notifications != null)
                     {
-                        return await GetNotifications();
+                        return Settings.Notifications.OrderByDescending(p => p.Date).OrderBy(q => !q.Permanent).ToList();
                     }
 
                 }

@@ -36,7 +36,7 @@ namespace Fenmerio.Services
                 {
                     if (Settings.Regions != null)
                     {
-                        return await GetRegions();
+                        return Settings.Regions;
                     }
 
                 }

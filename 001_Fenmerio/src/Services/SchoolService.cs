@@ -37,7 +37,7 @@ namespace Fenmerio.Services
                     // Network and timeout failures reuse stored schools when there are any.
                     if (Settings.Schools != null)
                     {
-                        return await GetSchools();
+                        return Settings.Schools;
                     }
                 }
 

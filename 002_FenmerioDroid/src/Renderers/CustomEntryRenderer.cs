@@ -28,9 +28,10 @@ namespace Fenmerio.Droid.Renderers
             if (this.Control != null)
             {
                 Control.Gravity = GravityFlags.CenterVertical;
-                // This replaces the whole input type, so every entry gets a plain text keyboard
-                // that capitalises sentences.
-                Control.InputType = InputTypes.ClassText | InputTypes.TextFlagCapSentences;
+                // A plain entry gets a text keyboard that capitalises sentences; a password entry or
+                // one with its own keyboard keeps the input type the Entry set.
+                if (!Element.IsPassword && Element.Keyboard == Keyboard.Default)
+                    Control.InputType = InputTypes.ClassText | InputTypes.TextFlagCapSentences;
                 Control.SetBackgroundResource(2130837867);
             }
         }

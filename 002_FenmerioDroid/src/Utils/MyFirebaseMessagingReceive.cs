@@ -18,13 +18,13 @@ namespace Fenmerio.Droid.Utils
     public class MyFirebaseMessagingReceive : FirebaseMessagingService
     {
         const string TAG = "MyFirebaseMsgService";
-        // Expects a notification payload; GetNotification returns null for data-only messages.
+        // GetNotification returns null for data-only messages, which carry no body.
         public override void OnMessageReceived(RemoteMessage message)
         {
             Log.Debug(TAG, "From: " + message.From);
-            Log.Debug(TAG, "Notification Message Body: " + message.GetNotification().Body);
+            Log.Debug(TAG, "Notification Message Body: " + message.GetNotification()?.Body);
 
-            SendNotification(message.GetNotification().Body, message.Data);
+            SendNotification(message.GetNotification()?.Body, message.Data);
         }
 
         // Routes by the "isNotification" data key. True forwards the "notification" value, false

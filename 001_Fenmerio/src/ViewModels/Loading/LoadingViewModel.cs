@@ -28,7 +28,7 @@ namespace Fenmerio.ViewModels.Loading
         /// </summary>
         internal async Task Login()
         {
-            Configuration.Settings.LoginResponse = await AuthenticationService.Instance.Login(new LoginRequestModel { password = "<password>", username = "mobileApp" });
+            Configuration.Settings.LoginResponse = await AuthenticationService.Instance.Login(new LoginRequestModel { password = Configuration.Settings.Password, username = Configuration.Settings.Username });
         }
     }
 }

@@ -188,21 +188,23 @@ namespace Fenmerio.ViewModels.Notifications
 
 		/// <summary>
 		/// Index 0 is the pinned slot. A new permanent notification replaces a permanent one
-		/// already there, and other notifications go in at index 1 below it. Reading
-		/// Notifications[0] expects a non-empty list.
+		/// already there, and other notifications go in below it, or first when none is pinned. An
+		/// empty or missing list starts a new one.
 		/// </summary>
 		public void InsertRemoteNotification(Notification notification)
 		{
+            Notifications = Notifications ?? new List<Notification>();
+            bool pinned = Notifications.Count > 0 && Notifications[0].Permanent;
             if (notification.Permanent)
             {
-                if (Notifications[0].Permanent) {
+                if (pinned) {
                     Notifications.RemoveAt(0);
                 }
                 Notifications.Insert(0, notification);
             }
 			else
 			{		
-                Notifications.Insert(1, notification);
+                Notifications.Insert(pinned ? 1 : 0, notification);
             }
 
             // Only one item is removed, which is enough because only one was added.

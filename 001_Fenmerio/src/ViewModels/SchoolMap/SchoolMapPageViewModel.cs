@@ -305,12 +305,12 @@ namespace Fenmerio.ViewModels.SchoolMap
             }
 
 
-            // Matches ignore case using ToLower; a school with a null City or Region throws here.
+            // Matches ignore case using ToLower; a school with no City or Region matches no such filter.
             if (CitiesSelectedFilters?.Count > 0 || RegionsSelectedFilters?.Count > 0)
             {
                 schoolsSearch = schoolsSearch?.Where(w =>
-                                CitiesSelectedFilters.Any(a => a.ToLower() == w.City.ToLower()) ||
-                                RegionsSelectedFilters.Any(a => a.ToLower() == w.Region.ToLower())).ToList();
+                                CitiesSelectedFilters.Any(a => a.ToLower() == w.City?.ToLower()) ||
+                                RegionsSelectedFilters.Any(a => a.ToLower() == w.Region?.ToLower())).ToList();
             }
 
 

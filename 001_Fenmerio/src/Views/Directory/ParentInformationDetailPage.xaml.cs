@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using Fenmerio.Dependencies;
 using Fenmerio.Models;
 using Fenmerio.Views.Commons;
 using Rg.Plugins.Popup.Extensions;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -42,7 +44,9 @@ namespace Fenmerio.Views.Directory
 
         async void Handle_Navigating(object sender, Xamarin.Forms.WebNavigatingEventArgs e)
         {
-            await Navigation.PushPopupAsync(popUpPage);
+            // On Android OnAppearing has shown the loader already; a page is pushed only once.
+            if (!PopupNavigation.PopupStack.Contains(popUpPage))
+                await Navigation.PushPopupAsync(popUpPage);
         }
 
         async void Handle_Navigated(object sender, Xamarin.Forms.WebNavigatedEventArgs e)

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Fenmerio.ViewModels.SchoolMap;
 using Fenmerio.Views.Commons;
 using Rg.Plugins.Popup.Extensions;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
@@ -52,8 +54,8 @@ namespace Fenmerio.Views.Map
                 {
                     await Navigation.PushPopupAsync(popUpPage);
                     // The three loads run concurrently, so one failure faults the whole await and
-                    // lands in the catch; the popup must be pushed first so the catch can always
-                    // remove it.
+                    // lands in the catch; the popup is pushed first so the catch can remove it when
+                    // it is still shown.
                     await Task.WhenAll(schoolMapPageViewModel.GetCities(), schoolMapPageViewModel.GetRegions(), schoolMapPageViewModel.SearchSchools());
                     await Navigation.RemovePopupPageAsync(popUpPage);
                     // Pins are added only after the popup is gone, and only on success, so a
@@ -62,7 +64,8 @@ namespace Fenmerio.Views.Map
                 }
                 catch (Exception ex)
                 {
-                    await Navigation.RemovePopupPageAsync(popUpPage);
+                    if (PopupNavigation.PopupStack.Contains(popUpPage))
+                        await Navigation.RemovePopupPageAsync(popUpPage);
                     string message;
                     if (ex is HttpRequestException)
                         message = "No se pudieron obtener los datos, compruebe su conexión a internet";

@@ -42,7 +42,7 @@ namespace Fenmerio.Views.Calendar.ComponentView
                 Padding = 0,
                 CornerRadius = 15,
                 BorderColor = Color.Transparent,
-                BackgroundColor = ReferenceDate.Month == DateTime.Today.Month ? (Color)Application.Current.Resources["GreenLight"] : Color.Transparent,
+                BackgroundColor = ReferenceDate.Month == DateTime.Today.Month && ReferenceDate.Year == DateTime.Today.Year ? (Color)Application.Current.Resources["GreenLight"] : Color.Transparent,
                 Content = new Label
                 {
                     FontSize = 14,
