@@ -31,11 +31,11 @@ namespace Fenmerio.Views
 			SetNotificationView();
 
 			// Only messages sent with BaseViewModel as the sender type reach these handlers.
-			MessagingCenter.Subscribe<Fenmerio.ViewModels.BaseViewModel>(this, "SHOW_NOTIFICATIONS", async (obj) => {
+			MessagingCenter.Subscribe<Fenmerio.ViewModels.BaseViewModel>(this, BaseViewModel.SHOW_NOTIFICATIONS, async (obj) => {
 				await ShowNotifications();
 			});
 
-			MessagingCenter.Subscribe<Fenmerio.ViewModels.BaseViewModel>(this, "HIDE_NOTIFICATIONS", async (obj) => {
+			MessagingCenter.Subscribe<Fenmerio.ViewModels.BaseViewModel>(this, BaseViewModel.HIDE_NOTIFICATIONS, async (obj) => {
 				await HideNotifications();
 			});
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Plugin.Settings;
+using Fenmerio.Commons;
 using Fenmerio.Configuration;
 using Fenmerio.Dependencies;
 using Fenmerio.Models;
@@ -128,7 +129,7 @@ namespace Fenmerio.ViewModels.Notifications
             // Both subscriptions use the same message name but different argument types.
             // MessagingCenter routes by both, so a string payload is parsed as JSON and a
             // Notification payload is forwarded as is.
-            MessagingCenter.Subscribe<Application, string>(this, "Send_Notification_To_View", (sender, arg) =>
+            MessagingCenter.Subscribe<Application, string>(this, Constants.SEND_NOTIFICATION_TO_VIEW, (sender, arg) =>
             {
                 try
                 {
@@ -143,7 +144,7 @@ namespace Fenmerio.ViewModels.Notifications
                     // Permanent notifications are also sent to the pinned slot, after they have
                     // been inserted into the list.
                     if (notification.Permanent) {
-                        MessagingCenter.Send<Application, Notification>(Application.Current, "Show_Fixed_Notification", notification);
+                        MessagingCenter.Send<Application, Notification>(Application.Current, Constants.SHOW_FIXED_NOTIFICATION, notification);
                     }
                 }
                 catch (Exception ex)
@@ -152,11 +153,11 @@ namespace Fenmerio.ViewModels.Notifications
                 }
             });
 
-            MessagingCenter.Subscribe<Application, Notification>(this, "Send_Notification_To_View", (sender, arg) =>
+            MessagingCenter.Subscribe<Application, Notification>(this, Constants.SEND_NOTIFICATION_TO_VIEW, (sender, arg) =>
             {
                 try
                 {
-                    MessagingCenter.Send<Application, Notification>(Application.Current, "Show_Fixed_Notification", arg);
+                    MessagingCenter.Send<Application, Notification>(Application.Current, Constants.SHOW_FIXED_NOTIFICATION, arg);
                 }
                 catch (Exception ex)
                 {
@@ -164,7 +165,7 @@ namespace Fenmerio.ViewModels.Notifications
                 }
             });
 
-            MessagingCenter.Subscribe<Application, string>(this, "Send_News_To_View", (sender, arg) =>
+            MessagingCenter.Subscribe<Application, string>(this, Constants.SEND_NEW_TO_VIEW, (sender, arg) =>
             {
                 try
                 {
@@ -176,7 +177,7 @@ namespace Fenmerio.ViewModels.Notifications
 
                     if (news != null)
                     {
-                        MessagingCenter.Send<Application, News>(Application.Current, "Go_To_News_Page", news);
+                        MessagingCenter.Send<Application, News>(Application.Current, Constants.GO_TO_NEWS_PAGE, news);
                     }
                 }
                 catch (Exception ex)

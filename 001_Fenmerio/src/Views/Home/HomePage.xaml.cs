@@ -1,3 +1,4 @@
+using Fenmerio.Commons;
 using Fenmerio.Configuration;
 using Fenmerio.Controls;
 using Fenmerio.Models;
@@ -32,17 +33,17 @@ namespace Fenmerio.Views.Home
 
         void SubscribeToMessages()
         {   
-            MessagingCenter.Subscribe<Xamarin.Forms.Application, Fenmerio.Models.Notification>(this, "Show_Fixed_Notification", async (sender, arg) =>
+            MessagingCenter.Subscribe<Xamarin.Forms.Application, Fenmerio.Models.Notification>(this, Constants.SHOW_FIXED_NOTIFICATION, async (sender, arg) =>
              {
                  await ShowNotification(arg);
              });
             
-            MessagingCenter.Subscribe<Xamarin.Forms.Application>(this, "Hide_Fixed_Notification", async (sender) =>
+            MessagingCenter.Subscribe<Xamarin.Forms.Application>(this, Constants.HIDE_FIXED_NOTIFICATION, async (sender) =>
             {
                 await HideNotification();
             });
             
-            MessagingCenter.Subscribe<Xamarin.Forms.Application, Fenmerio.Models.News>(this, "Go_To_News_Page", (sender, arg) =>
+            MessagingCenter.Subscribe<Xamarin.Forms.Application, Fenmerio.Models.News>(this, Constants.GO_TO_NEWS_PAGE, (sender, arg) =>
              {
                  try
                  {
@@ -91,7 +92,7 @@ namespace Fenmerio.Views.Home
                 // future gives a negative diff and also passes.
                 if (diff.TotalHours <= 24)
                 {
-                    MessagingCenter.Send(Xamarin.Forms.Application.Current, "Send_Notification_To_View", Settings.FixedNotification);
+                    MessagingCenter.Send(Xamarin.Forms.Application.Current, Constants.SEND_NOTIFICATION_TO_VIEW, Settings.FixedNotification);
                 }
             }
 
