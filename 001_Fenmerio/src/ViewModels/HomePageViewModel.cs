@@ -61,7 +61,7 @@ namespace Fenmerio.ViewModels
         {
             FooterVisible = false;
             HomeInit = false;
-            RefreshCommand = new Command(HandleAction);
+            RefreshCommand = new Command(RefreshAction);
         }
 
         public async Task Initialize()
@@ -113,7 +113,7 @@ namespace Fenmerio.ViewModels
         /// async void so it can back a Command; an exception thrown here escapes to the UI thread
         /// and IsRefreshing stays true.
         /// </summary>
-        protected async void HandleAction()
+        protected async void RefreshAction()
         {
             this.IsRefreshing = true;
 

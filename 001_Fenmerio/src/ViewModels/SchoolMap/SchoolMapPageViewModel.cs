@@ -150,9 +150,9 @@ namespace Fenmerio.ViewModels.SchoolMap
             // Observable collections, so bound views can follow changes to the selected filters.
             RegionsSelectedFilters = new System.Collections.ObjectModel.ObservableCollection<string>();
             CitiesSelectedFilters = new System.Collections.ObjectModel.ObservableCollection<string>();
-            SelectSchoolType = new Command<string>(HandleAction);
-            ShowSearchCommand = new Command(HandleAction1);
-            ShowFilterCommand = new Command(HandleAction2);
+            SelectSchoolType = new Command<string>(SelectSchoolTypeAction);
+            ShowSearchCommand = new Command(ShowSearchAction);
+            ShowFilterCommand = new Command(ShowFilterAction);
             HideSchoolFilterCommand = new Command(HideSchoolFilterAction);
             HideSchoolSearchCommand = new Command(HideSchoolSearchAction);
 
@@ -194,7 +194,7 @@ namespace Fenmerio.ViewModels.SchoolMap
         private void HideSchoolFilterAction(object obj)
         {
             ClearFiltersAction();
-            HandleAction(null);
+            SelectSchoolTypeAction(null);
 
             schoolMapPage.FilterMap(schools);
 
@@ -210,14 +210,14 @@ namespace Fenmerio.ViewModels.SchoolMap
           
         }
 
-        private void HandleAction1(object obj)
+        private void ShowSearchAction(object obj)
         {
             schoolMapPage.ShowSearch();
            
 
         }
 
-        private void HandleAction2(object obj)
+        private void ShowFilterAction(object obj)
         {
             schoolMapPage.ShowFilter();
         }
@@ -231,21 +231,21 @@ namespace Fenmerio.ViewModels.SchoolMap
         /// null resets to both types; "Alianza" or "Refugio" keeps only that type. Any other value
         /// leaves the flags as they are but still reapplies the filter.
         /// </summary>
-        private void HandleAction(string obj)
+        private void SelectSchoolTypeAction(string schoolType)
         {
-            if (obj == null)
+            if (schoolType == null)
             {
                 RefugioVisible = true;
                 AlianzaVisible = true;
             }
             else
-            if (obj == "Alianza")
+            if (schoolType == "Alianza")
             {
                 AlianzaVisible = true;
                 RefugioVisible = false;
             }
             else
-            if (obj == "Refugio")
+            if (schoolType == "Refugio")
             {
                 AlianzaVisible = false;
                 RefugioVisible = true;
