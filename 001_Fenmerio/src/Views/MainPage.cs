@@ -54,11 +54,11 @@ namespace Fenmerio.Views
 
         void SetNotificationView()
         {
-            var vmnv = new NotificationViewModel();
-			vmnv.GetNotificationsToInit();
+            var notificationViewModel = new NotificationViewModel();
+			notificationViewModel.GetNotificationsToInit();
             notificationView = new NotificationView((IBasePage)
-                (((NavigationPage)CurrentPage).RootPage as Home.HomePage), vmnv);
-            vmnv.notificationView = notificationView;
+                (((NavigationPage)CurrentPage).RootPage as Home.HomePage), notificationViewModel);
+            notificationViewModel.notificationView = notificationView;
             notificationToolBarItem.BindingContext = notificationView.BindingContext;
         }
 

@@ -52,11 +52,11 @@ namespace Fenmerio.ViewModels.Home
 
         void GoToNewsAction(object obj) {
             MultiPage<Page> rootPage = Xamarin.Forms.Application.Current.MainPage as TabbedPage;
-            var homecPage = rootPage.CurrentPage;
+            var homePage = rootPage.CurrentPage;
             // Popup removal is not awaited, so the push starts straight after it is requested.
-            Rg.Plugins.Popup.Extensions.NavigationExtension.PopAllPopupAsync(homecPage.Navigation);
+            Rg.Plugins.Popup.Extensions.NavigationExtension.PopAllPopupAsync(homePage.Navigation);
             // Opens the news item linked to the ad.
-            homecPage.Navigation.PushAsync(new Views.Home.NewsPage(AdNews.News));
+            homePage.Navigation.PushAsync(new Views.Home.NewsPage(AdNews.News));
         }
 
     }

@@ -29,9 +29,9 @@ namespace Fenmerio.Views.Calendar.ComponentView
 
         void CalculateWeeks()
         {
-            DateTime mockDateTime;
+            DateTime dayDate;
             var firstDayOfWeek = new DateTime(ReferenceDate.Year, ReferenceDate.Month, 1).DayOfWeek;
-            int weeks;
+            int weekRow;
 
             MonthMarker = new Frame
             {
@@ -63,15 +63,15 @@ namespace Fenmerio.Views.Calendar.ComponentView
             for (int i = 0; i < DaysInMonthCount; i++)
             {
                 int d = i + 1;
-                mockDateTime = new DateTime(ReferenceDate.Year, ReferenceDate.Month, d);
+                dayDate = new DateTime(ReferenceDate.Year, ReferenceDate.Month, d);
                 // Row 0 is the header, so weeks start at row 1. Days that fall earlier in the week
                 // than day 1 belong to a later row. For a month starting on Wednesday (3), day 5
                 // is a Sunday (0 < 3), which gives 4/7 + 2 = row 2. Day 8 is a Wednesday, which
                 // gives 7/7 + 1 = row 2. The worst case is a 31-day month starting on Saturday,
                 // where day 31 lands on row 6, the last grid row.
-                weeks = (int)mockDateTime.DayOfWeek >= (int)firstDayOfWeek ? (i / 7) + 1 : (i / 7) + 2;
+                weekRow = (int)dayDate.DayOfWeek >= (int)firstDayOfWeek ? (i / 7) + 1 : (i / 7) + 2;
 
-                if (mockDateTime == DateTime.Today)
+                if (dayDate == DateTime.Today)
                 {
                     // The today dot is added before the day label in the same cell, so the number
                     // draws on top of it.
@@ -87,7 +87,7 @@ namespace Fenmerio.Views.Calendar.ComponentView
                         CornerRadius = 7,
                         HorizontalOptions = LayoutOptions.FillAndExpand,
                         VerticalOptions = LayoutOptions.FillAndExpand
-                    }, (int)mockDateTime.DayOfWeek, weeks);
+                    }, (int)dayDate.DayOfWeek, weekRow);
                 }
 
                 // The column is DayOfWeek, so Sunday is always column 0.
@@ -98,7 +98,7 @@ namespace Fenmerio.Views.Calendar.ComponentView
                     VerticalTextAlignment = TextAlignment.Center,
                     HorizontalOptions = LayoutOptions.FillAndExpand,
                     VerticalOptions = LayoutOptions.FillAndExpand
-                }, (int)mockDateTime.DayOfWeek, weeks);
+                }, (int)dayDate.DayOfWeek, weekRow);
             }
         }
 
