@@ -1,5 +1,3 @@
-using Fenmerio.Configuration;
-
 namespace Fenmerio.Configuration
 {
     public class Environments

@@ -37,8 +37,7 @@ namespace Fenmerio.Configuration
             }
             set
             {
-                string v = JsonConvert.SerializeObject(value);       
-                AppSettings.AddOrUpdateValue(idLoginResponse, v);
+                AppSettings.AddOrUpdateValue(idLoginResponse, JsonConvert.SerializeObject(value));
             }
         }
 
@@ -55,8 +54,7 @@ namespace Fenmerio.Configuration
             }
             set
             {
-                string v = JsonConvert.SerializeObject(value);
-                AppSettings.AddOrUpdateValue(idNewsToShow, v);
+                AppSettings.AddOrUpdateValue(idNewsToShow, JsonConvert.SerializeObject(value));
             }
         }
 
@@ -93,7 +91,6 @@ namespace Fenmerio.Configuration
                 // Both sides of the subtraction are whole days, so the difference is a multiple of
                 // 24. Dates two days apart give 48 hours.
                 DateTime today = DateTime.Today;
-                today = today.Date;
 
                 // On expiry the stored value is left in place. Updating
                 // DateReceivedFixedNotification makes it visible again.
@@ -110,8 +107,7 @@ namespace Fenmerio.Configuration
             }
             set
             {
-                string v = JsonConvert.SerializeObject(value);
-                AppSettings.AddOrUpdateValue(idNotification, v);
+                AppSettings.AddOrUpdateValue(idNotification, JsonConvert.SerializeObject(value));
             }
         }
 
@@ -150,8 +146,7 @@ namespace Fenmerio.Configuration
             }
             set
             {
-                string v = JsonConvert.SerializeObject(value);
-                AppSettings.AddOrUpdateValue(idListOfSchools, v);
+                AppSettings.AddOrUpdateValue(idListOfSchools, JsonConvert.SerializeObject(value));
             }
         }
 
@@ -182,8 +177,7 @@ namespace Fenmerio.Configuration
             }
             set
             {
-                string v = JsonConvert.SerializeObject(value);
-                AppSettings.AddOrUpdateValue(idListOfNotifications, v);
+                AppSettings.AddOrUpdateValue(idListOfNotifications, JsonConvert.SerializeObject(value));
             }
         }
 
@@ -213,8 +207,7 @@ namespace Fenmerio.Configuration
             }
             set
             {
-                string v = JsonConvert.SerializeObject(value);
-                AppSettings.AddOrUpdateValue(idListOfRegions, v);
+                AppSettings.AddOrUpdateValue(idListOfRegions, JsonConvert.SerializeObject(value));
             }
         }
 
@@ -244,8 +237,7 @@ namespace Fenmerio.Configuration
             }
             set
             {
-                string v = JsonConvert.SerializeObject(value);
-                AppSettings.AddOrUpdateValue(idListOfCities, v);
+                AppSettings.AddOrUpdateValue(idListOfCities, JsonConvert.SerializeObject(value));
             }
         }
 
@@ -276,8 +268,7 @@ namespace Fenmerio.Configuration
             }
             set
             {
-                string v = JsonConvert.SerializeObject(value);
-                AppSettings.AddOrUpdateValue(idListOfDirectories, v);
+                AppSettings.AddOrUpdateValue(idListOfDirectories, JsonConvert.SerializeObject(value));
             }
         }
 
@@ -307,8 +298,7 @@ namespace Fenmerio.Configuration
             }
             set
             {
-                string v = JsonConvert.SerializeObject(value);
-                AppSettings.AddOrUpdateValue(idListOfCalendarEvents, v);
+                AppSettings.AddOrUpdateValue(idListOfCalendarEvents, JsonConvert.SerializeObject(value));
             }
         }
 

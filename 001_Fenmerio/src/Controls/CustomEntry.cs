@@ -1,4 +1,3 @@
-using Fenmerio.Controls;
 using Xamarin.Forms;
 
 namespace Fenmerio.Controls

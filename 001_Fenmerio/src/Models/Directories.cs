@@ -78,7 +78,7 @@ namespace Fenmerio.Models
         /// <summary>
         /// Nullable so a missing value stays null instead of reading as false.
         /// </summary>
-        public System.Nullable<bool> Main { get; set; }
+        public bool? Main { get; set; }
 
         public string PdfUrl { get; set; }
     }

@@ -26,13 +26,9 @@ namespace Fenmerio.Services
                 Settings.LastPetitionCalendarEvents = DateTime.Now;
                 return await GetCalendarEvents();
             } catch (Exception ex) {
-                var webException = ex as System.Net.WebException;
-                var timeOutException = ex as System.Threading.Tasks.TaskCanceledException;
-                var httpRequestException = ex as System.Net.Http.HttpRequestException;
-
                 // On network errors or timeouts with a cache present, it falls back to the cached
                 // events. Other failures give an empty list.
-                if (webException != null || timeOutException != null || httpRequestException != null) {
+                if (ex is System.Net.WebException || ex is TaskCanceledException || ex is System.Net.Http.HttpRequestException) {
                     if (Settings.CalendarEvents != null)
                         return Settings.CalendarEvents;
                 }
@@ -53,11 +49,7 @@ namespace Fenmerio.Services
                 }
                 catch (Exception ex)
                 {
-                    var webException = ex as System.Net.WebException;
-                    var timeOutException = ex as System.Threading.Tasks.TaskCanceledException;
-                    var httpRequestException = ex as System.Net.Http.HttpRequestException;
-
-                    if (webException != null || timeOutException != null || httpRequestException != null)
+                    if (ex is System.Net.WebException || ex is TaskCanceledException || ex is System.Net.Http.HttpRequestException)
                     {
                         if (Settings.CalendarEvents != null)
                             return Settings.CalendarEvents;

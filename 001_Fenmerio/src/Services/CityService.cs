@@ -30,12 +30,8 @@ namespace Fenmerio.Services
                 return await GetCities();
             } catch (Exception ex)
             {
-                var webException = ex as System.Net.WebException;
-                var timeOutException = ex as System.Threading.Tasks.TaskCanceledException;
-                var httpRequestException = ex as System.Net.Http.HttpRequestException;
-
                 // Network failures fall back to the cached cities when there are any.
-                if (webException != null || timeOutException != null || httpRequestException != null)
+                if (ex is System.Net.WebException || ex is TaskCanceledException || ex is System.Net.Http.HttpRequestException)
                 {
                     if (Settings.Cities != null)
                         return Settings.Cities;

@@ -17,7 +17,7 @@ namespace Fenmerio.Services
             if (!CacheExpirated(Settings.LastPetitionDirectories)) {
                 // The cache holds every type, and the filter is applied on read, so one fetch
                 // serves all directory types.
-                return Settings.Directories.Where (x => x.Type == filter).ToList().ToList();
+                return Settings.Directories.Where (x => x.Type == filter).ToList();
             }
 
             try {
@@ -26,11 +26,7 @@ namespace Fenmerio.Services
                 return await GetDirectories(filter);
             } catch (Exception ex)
             {
-                var webException = ex as System.Net.WebException;
-                var timeOutException = ex as System.Threading.Tasks.TaskCanceledException;
-                var httpRequestException = ex as System.Net.Http.HttpRequestException;
-
-                if (webException != null || timeOutException != null || httpRequestException != null)
+                if (ex is System.Net.WebException || ex is TaskCanceledException || ex is System.Net.Http.HttpRequestException)
                 {
                     // Network failures fall back to the cache; any other failure is passed on to
                     // the caller.

@@ -16,8 +16,7 @@ namespace Fenmerio.Services
 
             if (!CacheExpirated(Settings.LastPetitionNotifications))
             {
-                ICollection<Notification> notifications;
-                notifications = Settings.Notifications.ToList();
+                ICollection<Notification> notifications = Settings.Notifications.ToList();
 
                 // OrderBy is stable, so the second sort keeps newest-first order inside each
                 // group. Key !Permanent puts permanent ones (key false) first.
@@ -26,12 +25,10 @@ namespace Fenmerio.Services
 
             try
             {
-                ICollection<Notification> listOfNotifications;
-
                 // Braces are doubled for the interpolated string. With a limit of 20 this sends
                 // filter={"limit": "20","include":"news"}.
                 var param = $"filter={{\"limit\": \"{ Settings.LimitNotificationsToGet}\",\"include\":\"news\"}}";
-                listOfNotifications = await Get(param);
+                ICollection<Notification> listOfNotifications = await Get(param);
 
                 // A null reply keeps the previous stored list.
                 if (listOfNotifications != null)

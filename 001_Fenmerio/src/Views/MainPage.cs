@@ -56,8 +56,8 @@ namespace Fenmerio.Views
         {
             var notificationViewModel = new NotificationViewModel();
 			notificationViewModel.GetNotificationsToInit();
-            notificationView = new NotificationView((IBasePage)
-                (((NavigationPage)CurrentPage).RootPage as Home.HomePage), notificationViewModel);
+            notificationView = new NotificationView(
+                ((NavigationPage)CurrentPage).RootPage as Home.HomePage, notificationViewModel);
             notificationViewModel.notificationView = notificationView;
             notificationToolBarItem.BindingContext = notificationView.BindingContext;
         }
@@ -95,7 +95,7 @@ namespace Fenmerio.Views
             {
                 if (notificationView == null)
                 {
-                    notificationView = new NotificationView((IBasePage)(((NavigationPage)CurrentPage).RootPage as Home.HomePage));
+                    notificationView = new NotificationView(((NavigationPage)CurrentPage).RootPage as Home.HomePage);
                 }
 
                 // Kept so a tab switch can detach the panel from the screen it was shown on.

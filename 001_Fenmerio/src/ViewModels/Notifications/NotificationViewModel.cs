@@ -133,8 +133,7 @@ namespace Fenmerio.ViewModels.Notifications
             {
                 try
                 {
-                    Notification notification = new Notification();
-                    notification = JsonConvert.DeserializeObject<Notification>(arg, new JsonSerializerSettings
+                    Notification notification = JsonConvert.DeserializeObject<Notification>(arg, new JsonSerializerSettings
                     {
                         ContractResolver = new Newtonsoft.Json.Serialization.CamelCasePropertyNamesContractResolver()
                     });

@@ -12,7 +12,7 @@ namespace Fenmerio.Views.Directory
 			viewModel.InitialsVisible = true;
 			// Resources returns object, so it is unboxed to Xamarin.Forms.Color before converting;
 			// a missing "Blue" key throws.
-			viewModel.ViewColor = (System.Drawing.Color)(Xamarin.Forms.Color)Xamarin.Forms.Application.Current.Resources["Blue"];
+			viewModel.ViewColor = (Xamarin.Forms.Color)Xamarin.Forms.Application.Current.Resources["Blue"];
 			viewModel.SearchPlaceholder = "Buscar en Directorio de Oficinas";
 			viewModel.ListType = ListType.ALPHABETIC;
 			viewModel.FilterDirectoryType = "Directorio de Oficinas";

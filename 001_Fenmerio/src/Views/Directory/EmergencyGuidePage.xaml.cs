@@ -13,7 +13,7 @@ namespace Fenmerio.Views.Directory
 		public EmergencyGuidePage()
 		{
 			// A missing "ColorEmergencies" resource throws here.
-			viewModel.ViewColor = (System.Drawing.Color)(Xamarin.Forms.Color)Xamarin.Forms.Application.Current.Resources["ColorEmergencies"];
+			viewModel.ViewColor = (Xamarin.Forms.Color)Xamarin.Forms.Application.Current.Resources["ColorEmergencies"];
 			viewModel.SearchPlaceholder = "Buscar en Manejo de Emergencias";
 			viewModel.ListType = ListType.ALPHABETIC;
 			viewModel.FilterDirectoryType = "Manejo de Emergencias";

@@ -7,7 +7,7 @@ namespace Fenmerio.Views.Directory {
 		public ParentInformationPage () {
             // The resource must hold a Xamarin.Forms Color, or the unboxing cast throws before
             // conversion.
-            viewModel.ViewColor = (System.Drawing.Color) (Color) Application.Current.Resources["ColorInfoParents"];
+            viewModel.ViewColor = (Color) Application.Current.Resources["ColorInfoParents"];
 			viewModel.SearchPlaceholder = "Buscar en Estudiantes y Comunidad";
             viewModel.ListType = ViewModels.Directory.ListType.ALPHABETIC;
             viewModel.FilterDirectoryType = "Estudiantes y Comunidad";

@@ -79,10 +79,9 @@ namespace Fenmerio.Views.Home
 
             if(Settings.FixedNotification != null)
             {
-                // DateTime.Today already has a zero time part, so nowDate equals now; both sides
-                // are whole dates and diff is a whole number of days.
-                DateTime now = DateTime.Today;
-                DateTime nowDate = now.Date;
+                // DateTime.Today already has a zero time part; both sides are whole dates and
+                // diff is a whole number of days.
+                DateTime nowDate = DateTime.Today;
                 
                 DateTime receivedDate = Settings.DateReceivedFixedNotification.Date;
                 TimeSpan diff = nowDate.Subtract(receivedDate);

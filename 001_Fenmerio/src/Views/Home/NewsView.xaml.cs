@@ -12,27 +12,27 @@ namespace Fenmerio.Views.Home
         /// </summary>
         public static readonly BindableProperty TitleProperty =
             BindableProperty.Create("Title", typeof(string), typeof(NewsView), "",
-                BindingMode.TwoWay, null, null, null, null, null);
+                BindingMode.TwoWay);
 
         public static readonly BindableProperty IntroProperty =
             BindableProperty.Create("Intro", typeof(string), typeof(NewsView), "",
-                BindingMode.TwoWay, null, null, null, null, null);
+                BindingMode.TwoWay);
 
         public static readonly BindableProperty DateProperty =
             BindableProperty.Create("Date", typeof(string), typeof(NewsView), "",
-                BindingMode.TwoWay, null, null, null, null, null);
+                BindingMode.TwoWay);
 
         public static readonly BindableProperty ImageProperty =
             BindableProperty.Create("Image", typeof(string), typeof(NewsView), "",
-                BindingMode.TwoWay, null, null, null, null, null);
+                BindingMode.TwoWay);
 
         public static readonly BindableProperty ImageMaskProperty =
             BindableProperty.Create("ImageMask", typeof(string), typeof(NewsView), "",
-                BindingMode.TwoWay, null, null, null, null, null);
+                BindingMode.TwoWay);
 
         public static readonly BindableProperty HeightMaskProperty =
             BindableProperty.Create("HeightMask", typeof(double), typeof(NewsView), 0.0,
-                BindingMode.TwoWay, null, null, null, null, null);
+                BindingMode.TwoWay);
 
         /// <summary>
         /// With ImageLayoutFlags at All, these values are proportions of the layout, so (0, 0, 1,
@@ -40,18 +40,18 @@ namespace Fenmerio.Views.Home
         /// </summary>
         public static readonly BindableProperty ImageLayoutBoundsProperty =
             BindableProperty.Create("ImageLayoutBounds", typeof(Rectangle), typeof(NewsView), new Rectangle(0.0, 0.0, 1.0, 1.0),
-                BindingMode.TwoWay, null, null, null, null, null);
+                BindingMode.TwoWay);
 
         public static readonly BindableProperty ImageLayoutFlagsProperty =
             BindableProperty.Create("ImageLayoutFlags", typeof(AbsoluteLayoutFlags), typeof(NewsView), AbsoluteLayoutFlags.All,
-                BindingMode.TwoWay, null, null, null, null, null);
+                BindingMode.TwoWay);
 
         /// <summary>
         /// Starts null. This is the item the read-more button passes to the article page, so it has
         /// to be set before a tap for that page to get a news item.
         /// </summary>
         public static readonly BindableProperty NewsProperty =
-            BindableProperty.Create("News", typeof(News), typeof(NewsView), null, BindingMode.TwoWay, null, null, null, null, null);
+            BindableProperty.Create("News", typeof(News), typeof(NewsView), null, BindingMode.TwoWay);
 
         public string Title
         {

@@ -168,7 +168,7 @@ namespace Fenmerio.Views.Calendar.ComponentView
 
         void DrawCalendar()
         {
-            IsVisible6thWeek = CalendarMonthDays.Count == 42 ? true : false;
+            IsVisible6thWeek = CalendarMonthDays.Count == 42;
             CurrentMonthLabel = ReferenceDate.ToString("MMMM yyyy", new System.Globalization.CultureInfo("es-ES"));
             CurrentMonthLabel = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(CurrentMonthLabel);
 
