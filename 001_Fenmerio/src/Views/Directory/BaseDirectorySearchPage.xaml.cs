@@ -168,10 +168,10 @@ namespace Fenmerio.Views.Directory
 
                 switch (directories.Type)
                 {
-                    case "Directorio de Oficinas":
+                    case DirectoryType.DIRECTORY:
                         page = new DirectoryDetailPage(directories) { Title = Title };
                         break;
-                    case "Estudiantes y Comunidad":
+                    case DirectoryType.PARENT:
                         // This type opens a document page, which needs PdfUrl; without it an alert
                         // is shown and navigation stops.
                         if (directories.PdfUrl == null)
@@ -182,10 +182,10 @@ namespace Fenmerio.Views.Directory
 
                         page = new ParentInformationDetailPage(directories) { Title = Title };
                         break;
-                    case "Comunicaciones Oficiales":
+                    case DirectoryType.TEACHER:
                         page = new DirectoryDetailPage(directories) { Title = Title, IconVisible = false, IsTitleCentered = true };
                         break; 
-                    case "Manejo de Emergencias":
+                    case DirectoryType.EMERGENCY:
                         page = new DirectoryDetailPage(directories) { Title = Title, IconVisible = false, IsTitleCentered = true };
                         break;     
                     default:

@@ -15,7 +15,7 @@ namespace Fenmerio.Views.Directory
 			viewModel.ViewColor = (Xamarin.Forms.Color)Xamarin.Forms.Application.Current.Resources["Blue"];
 			viewModel.SearchPlaceholder = "Buscar en Directorio de Oficinas";
 			viewModel.ListType = ListType.ALPHABETIC;
-			viewModel.FilterDirectoryType = "Directorio de Oficinas";
+			viewModel.FilterDirectoryType = DirectoryType.DIRECTORY;
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace Fenmerio.Views.Directory
 			viewModel.ViewColor = (Xamarin.Forms.Color)Xamarin.Forms.Application.Current.Resources["ColorEmergencies"];
 			viewModel.SearchPlaceholder = "Buscar en Manejo de Emergencias";
 			viewModel.ListType = ListType.ALPHABETIC;
-			viewModel.FilterDirectoryType = "Manejo de Emergencias";
+			viewModel.FilterDirectoryType = DirectoryType.EMERGENCY;
 		}
 	}
 }

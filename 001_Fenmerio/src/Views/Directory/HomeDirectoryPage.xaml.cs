@@ -54,7 +54,7 @@ namespace Fenmerio.Views.Directory
                 // The loader popup covers the wait and is removed only after the load completes.
                 await Navigation.PushPopupAsync(new CustomLoaderPage());
                 // Set before ListDirectory is awaited, so the load runs with this filter in place.
-                homeDirectoryViewModel.FilterDirectoryType = "Apoya el DE";
+                homeDirectoryViewModel.FilterDirectoryType = DirectoryType.ADOPT;
                 await homeDirectoryViewModel.ListDirectory();
                 await Navigation.PopPopupAsync();
             }

@@ -10,7 +10,7 @@ namespace Fenmerio.Views.Directory {
             viewModel.ViewColor = (Color) Application.Current.Resources["ColorInfoParents"];
 			viewModel.SearchPlaceholder = "Buscar en Estudiantes y Comunidad";
             viewModel.ListType = ViewModels.Directory.ListType.ALPHABETIC;
-            viewModel.FilterDirectoryType = "Estudiantes y Comunidad";
+            viewModel.FilterDirectoryType = DirectoryType.PARENT;
 
 		}
 	}

@@ -12,7 +12,7 @@ namespace Fenmerio.Views.Directory
             viewModel.ViewColor = (Xamarin.Forms.Color)Xamarin.Forms.Application.Current.Resources["Purple"];
             viewModel.SearchPlaceholder = "Buscar en Comunicaciones Oficiales";
             viewModel.ListType = ListType.CATEGORY;
-            viewModel.FilterDirectoryType = "Comunicaciones Oficiales";
+            viewModel.FilterDirectoryType = DirectoryType.TEACHER;
         }
     }
 }
