@@ -45,10 +45,10 @@ namespace Fenmerio
 
         void SetEnvironment()
         {
-            var _assembly = typeof(App).GetTypeInfo().Assembly;
+            var assembly = typeof(App).GetTypeInfo().Assembly;
             // Name must match the embedded resource path; otherwise the stream is null and the
             // reader throws.
-            Stream stream = _assembly.GetManifestResourceStream("Fenmerio.Configuration.Environments.json");
+            Stream stream = assembly.GetManifestResourceStream("Fenmerio.Configuration.Environments.json");
             string text = "";
             using (var reader = new System.IO.StreamReader(stream))
             {
