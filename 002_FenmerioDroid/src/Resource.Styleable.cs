@@ -1,4 +1,4 @@
-// Declares the Styleable arrays that Resource.2.designer.cs and Resource.designer.cs assign.
+// Declares the Styleable arrays that Resource.Styleable.designer.cs and Resource.designer.cs assign.
 namespace Fenmerio.Droid
 {
     public partial class Resource
