@@ -79,17 +79,17 @@ namespace Fenmerio.Droid.Renderers
 			// gets the default icon. BigPin picks between the two sizes.
 			if (customPin.TypeSchool == "Alianza")
 			{
-                var diameter = ((CustomMap)Element).BigPin ? 2130837822 : 2130837821;
-                marker.SetIcon(BitmapDescriptorFactory.FromResource(diameter));
+                var iconId = ((CustomMap)Element).BigPin ? 2130837822 : 2130837821;
+                marker.SetIcon(BitmapDescriptorFactory.FromResource(iconId));
             }else if (customPin.TypeSchool == "Refugio")
             {
-                var diameter = ((CustomMap)Element).BigPin ? 2130837824 : 2130837823;
-                marker.SetIcon(BitmapDescriptorFactory.FromResource(diameter));
+                var iconId = ((CustomMap)Element).BigPin ? 2130837824 : 2130837823;
+                marker.SetIcon(BitmapDescriptorFactory.FromResource(iconId));
             }
 			else
 			{
-                var diameter = ((CustomMap)Element).BigPin ? 2130837820 : 2130837819;
-                marker.SetIcon(BitmapDescriptorFactory.FromResource(diameter));
+                var iconId = ((CustomMap)Element).BigPin ? 2130837820 : 2130837819;
+                marker.SetIcon(BitmapDescriptorFactory.FromResource(iconId));
             }
            
             marker.SetTitle(customPin.Label);

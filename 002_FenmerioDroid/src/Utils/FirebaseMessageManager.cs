@@ -1,3 +1,4 @@
+using Fenmerio.Commons;
 using Newtonsoft.Json;
 using System;
 using Xamarin.Forms;
@@ -13,20 +14,19 @@ namespace Fenmerio.Droid.Utils
         public static void SendNotificationToView(String json)
         {
             SaveNotification(json);
-            MessagingCenter.Send(Application.Current, "Send_Notification_To_View", json);
+            MessagingCenter.Send(Application.Current, Constants.SEND_NOTIFICATION_TO_VIEW, json);
         }
 
         public static void SendNewtoView(String json)
         {
-            MessagingCenter.Send(Application.Current, "Send_News_To_View", json);
+            MessagingCenter.Send(Application.Current, Constants.SEND_NEW_TO_VIEW, json);
         }
 
         public static void SaveNotification(String json)
         {
-            Fenmerio.Models.Notification notification = new Fenmerio.Models.Notification();
             // Only Permanent notices are stored; null deserialization or non-permanent ones leave
             // the saved notice unchanged.
-            notification = JsonConvert.DeserializeObject<Fenmerio.Models.Notification>(json);
+            Fenmerio.Models.Notification notification = JsonConvert.DeserializeObject<Fenmerio.Models.Notification>(json);
             if (notification != null)
             {
                 if (notification.Permanent)

@@ -35,11 +35,11 @@ namespace Fenmerio.Droid.Utils
         }
         static void RequestAccesFineLocationPermission(View view)
         {
-            MainActivity MainActivity = (MainActivity)CrossCurrentActivity.Current.Activity;
+            MainActivity mainActivity = (MainActivity)CrossCurrentActivity.Current.Activity;
 
             // After a refusal Android asks for a rationale: the snackbar explains and requests on
             // "Aceptar". Otherwise (e.g. a fresh install) the request is made at once.
-            if (MainActivity.ShouldShowRequestPermissionRationale(Manifest.Permission.AccessFineLocation))
+            if (mainActivity.ShouldShowRequestPermissionRationale(Manifest.Permission.AccessFineLocation))
             {
                 Console.WriteLine("Displaying accessfinelocation permission rationale to provide additional context.");
 
@@ -49,13 +49,13 @@ namespace Fenmerio.Droid.Utils
                                 {
                                     // Request code 0 identifies this request in the activity's
                                     // permission result callback.
-                                    MainActivity.RequestPermissions(new String[] { Manifest.Permission.AccessFineLocation }, REQUEST_ACCESS_FINE_LOCATION);
+                                    mainActivity.RequestPermissions(new String[] { Manifest.Permission.AccessFineLocation }, REQUEST_ACCESS_FINE_LOCATION);
                                 })).Show();
 
             }
             else
             {
-                MainActivity.RequestPermissions(new String[] { Manifest.Permission.AccessFineLocation }, REQUEST_ACCESS_FINE_LOCATION);
+                mainActivity.RequestPermissions(new String[] { Manifest.Permission.AccessFineLocation }, REQUEST_ACCESS_FINE_LOCATION);
             }
         }
     }

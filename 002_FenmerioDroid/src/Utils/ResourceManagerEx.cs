@@ -14,15 +14,13 @@ namespace Fenmerio.Droid.Utils
 		internal static int IdFromTitle (string title, Type type)
 		{
 			var name = Path.GetFileNameWithoutExtension (title);
-			var value = GetId (type, name);
-			return value;
+			return GetId (type, name);
 		}
 
 		static int GetId (Type type, string propertyName)
 		{
 			FieldInfo[] props = type.GetFields ();
-			FieldInfo prop = props.Select (p => p)
-				        .FirstOrDefault (p => p.Name == propertyName);
+			FieldInfo prop = props.FirstOrDefault (p => p.Name == propertyName);
 			if (prop != null) {
 				// The field must hold an int; any other type throws on the cast.
 				return (int)prop.GetValue (type);
